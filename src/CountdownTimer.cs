@@ -1,0 +1,67 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+
+[RequireComponent(typeof(Text))]
+public class CountdownTimer : MonoBehaviour {
+    private const string TimeFormatHours = "{0:00}:{1:00}:{2:00}";
+    private const string TimeFormatMinutes = "{0:00}:{1:00}";
+
+    private Text _text;
+    private long _baseTimeTicks;
+    private long _durationTicks;
+
+    private long _skipTimeDeltaTicks;
+    private bool _inProgress;
+    private long _prevSkipTimeTicksUpdate = long.MinValue;
+
+    public event CountdownEndHandler CountDownEvent;
+    public delegate void CountdownEndHandler();
+
+    private void Start() {
+        _text = GetComponent<Text>();
+    }
+
+    /// <summary>
+    /// Both values are in DateTime ticks. baseTimeTicks must be UTC-based, since Update measures
+    /// elapsed time against DateTime.UtcNow.
+    /// </summary>
+    public void Setup (long baseTimeTicks, long durationTicks) {
+        _baseTimeTicks = baseTimeTicks;
+        _durationTicks = durationTicks;
+        _inProgress = true;
+    }
+
+    private void Update() {
+        if (_inProgress) {
+            _skipTimeDeltaTicks = _durationTicks - (DateTime.UtcNow.Ticks - _baseTimeTicks);
+            if (_skipTimeDeltaTicks > 0) {
+                // Redraws only after the remaining time moves by more than a second. The
+                // long.MinValue start forces the first draw.
+                if (Math.Abs(_skipTimeDeltaTicks - _prevSkipTimeTicksUpdate) > TimeSpan.TicksPerSecond) {
+                    // Over 10 hours shows h:m:s. Otherwise minutes may pass 59, e.g. 2 h 5 min 3 s
+                    // shows "125:03".
+                    if (_skipTimeDeltaTicks > 10 * TimeSpan.TicksPerHour) {
+                        _text.GetComponent<Text>().text = string.Format(TimeFormatHours,
+                        _skipTimeDeltaTicks / (TimeSpan.TicksPerHour),
+                        _skipTimeDeltaTicks % (TimeSpan.TicksPerHour) / (TimeSpan.TicksPerMinute),
+                        _skipTimeDeltaTicks % (TimeSpan.TicksPerMinute) / (TimeSpan.TicksPerSecond));
+                    } else {
+                        _text.GetComponent<Text>().text = string.Format(TimeFormatMinutes,
+                        _skipTimeDeltaTicks / (TimeSpan.TicksPerMinute),
+                        _skipTimeDeltaTicks % (TimeSpan.TicksPerMinute) / (TimeSpan.TicksPerSecond));
+                    }
+                    _prevSkipTimeTicksUpdate = _skipTimeDeltaTicks;
+                }
+
+            }
+            else {
+                // Needs a subscriber, since Invoke on a null event throws. Clearing _inProgress
+                // stops updates until Setup is called again.
+                CountDownEvent.Invoke();
+                _inProgress = false;
+            }
+
+        }
+    }
+}
