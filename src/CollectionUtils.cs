@@ -66,7 +66,7 @@ public static class CollectionUtils
     /// <summary>
     /// Returns the first matching key found during enumeration; throws if none matches.
     /// </summary>
-    public static U GetKeyByValue<U, V>(Dictionary<U, V> dict, V value)
+    public static U GetKeyByValue<U, V>(this Dictionary<U, V> dict, V value)
     {
         foreach (KeyValuePair<U, V> pair in dict)
         {

@@ -56,7 +56,7 @@ public class CounterText : MonoBehaviour {
         set { _changeHandler = value; }
     }
 
-    public void SetRealValue(int realValue, bool animated) {
+    public void SetRealValue(int realValue, bool animated = false) {
         // Re-arms completion on every set, so CompleteHandler fires once per call when the display
         // arrives.
         _completeHandled = false;

@@ -1,7 +1,7 @@
 /// <summary>
 /// One segment of the prize wheel; its probability is a weight read by the spinning code.
 /// </summary>
-public class WheelPrize
+public partial class WheelPrize
 {
 	private readonly PrizeType _type;
 

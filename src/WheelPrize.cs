@@ -2,20 +2,10 @@
 /// Immutable description of one wheel segment; Probability is a relative weight, not a normalized
 /// chance.
 /// </summary>
-public class WheelPrize
+public partial class WheelPrize
 {
-	public PrizeType PrizeType { get; private set; }
-	public string TextureName { get; private set; }
-	public string Text { get; private set; }
-	public string TitleText { get; private set; }
-	public float Probability { get; private set; }
-
-	public WheelPrize(PrizeType prizeType, string textureName, string text, string titleText, float probability)
-	{
-		PrizeType = prizeType;
-		TextureName = textureName;
-		Text = text;
-		TitleText = titleText;
-		Probability = probability;
-	}
+	public PrizeType PrizeType { get { return _type; } }
+	public string TextureName { get { return _spriteName; } }
+	public string Text { get { return _valueText; } }
+	public string TitleText { get { return _descriptionKey; } }
 }

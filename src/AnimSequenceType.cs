@@ -1,0 +1,12 @@
+/// <summary>
+/// Screen whose mind animation sequence is wanted.
+/// </summary>
+public enum AnimSequenceType
+{
+	Main,
+	Inventory,
+	Game,
+	ResultLoose,
+	ResultDraw,
+	ResultWin
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Outcome of an answered question.
+/// </summary>
+public enum LevelResultType
+{
+	Win,
+	Draw,
+	Loose
+}

@@ -1,0 +1,40 @@
+/// <summary>
+/// Upgrade kinds in catalogue order; the member name keys ownership and worn slots.
+/// </summary>
+public enum UpgradeType
+{
+	LensTier1,
+	LensTier2,
+	LensTier3,
+	AcademHat,
+	BlueGlasses,
+	CatEars,
+	DevilHorns,
+	Nimbus,
+	ChaplinHat,
+	ChaplinMustache,
+	SimCard,
+	BigChip,
+	SmallChip,
+	BlackGlasses,
+	ThreeDGlasses,
+	StylishGlasses,
+	TwoDiods,
+	ThreeDiods,
+	RedOcular,
+	BlueOcular,
+	DoubleOcular,
+	SimpleVisor,
+	OcularVisor,
+	LikeTattoo,
+	HeartTattoo,
+	LampTattoo,
+	CloverTattoo,
+	DoveTattoo,
+	YinYangTattoo,
+	DnaTattoo,
+	DragonTattoo,
+	AtomTattoo,
+	SantaHat,
+	SantaMustache
+}
