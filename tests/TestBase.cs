@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using AppodealAds.Unity.Api;
+using UnityEngine;
+using VoxelBusters.NativePlugins;
+using Xunit;
+
+// Tests share the engine's and the game's static state.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on a fresh PlayerPrefs folder with no objects, an unpaid store and no ad,
+/// notification, messenger or scene data left from another test.
+/// </summary>
+public abstract class TestBase : IDisposable
+{
+	protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+	protected TestBase()
+	{
+		Application.persistentDataPath = DataPath;
+		Application.QuitRequested = false;
+		PlayerLoop.Reset();
+		Billing.PaysForTests = false;
+		Appodeal.Reset();
+		Messenger.Cleanup();
+		NPBinding.NotificationService.CancelAllLocalNotification();
+		NPBinding.NotificationService.RegisterNotificationTypes(NotificationType.None);
+		SceneChangeDataHelper.OnSceneDataRead();
+		TextHelper.OnLanguageChanged(LocaleHelper.GetCurrentLocale());
+	}
+
+	public virtual void Dispose()
+	{
+		Billing.PaysForTests = false;
+		if (Directory.Exists(DataPath))
+			Directory.Delete(DataPath, true);
+	}
+}
