@@ -265,7 +265,9 @@ namespace Host
                 {
                     _saved = new List<(FieldInfo, object, object[])>();
                     foreach (var asm in new[] { typeof(CommonScene).Assembly, typeof(GameObject).Assembly })
-                    foreach (var t in asm.GetTypes().Where(t => !t.ContainsGenericParameters && t != typeof(PlayerLoop)))
+                    // The saved data's caches are kept: they mirror the files of their folder, as a restart reads them.
+                    foreach (var t in asm.GetTypes().Where(t => !t.ContainsGenericParameters && t != typeof(PlayerLoop)
+                        && t != typeof(PlayerPrefs) && t != typeof(PrefHashedValContainer)))
                     foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (!f.IsLiteral)
                         {
