@@ -69,10 +69,8 @@ public class MenuJobsTests : TestBase
 		Assert.DoesNotContain("_vkButton", screen);
 		Assert.Contains("mainMenuScreenHelp(Clone)", screen);
 
-		var lang = Environment.GetEnvironmentVariable("LANG");
 		Environment.SetEnvironmentVariable("LANG", "ru_RU.UTF-8");
-		try { screen = _host.Start(DataPath); }
-		finally { Environment.SetEnvironmentVariable("LANG", lang); }
+		screen = _host.Start(DataPath);
 		Assert.Contains("_vkButton [", screen);
 		Assert.DoesNotContain("_fbButton", screen);
 		Assert.DoesNotContain("mainMenuScreenHelp", screen);

@@ -18,6 +18,8 @@ public abstract class TestBase : IDisposable
 
 	protected TestBase()
 	{
+		// The tests read the English texts, whatever the machine's language.
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Application.persistentDataPath = DataPath;
 		Application.QuitRequested = false;
 		PlayerLoop.Reset();
