@@ -1,14 +1,14 @@
-// Stand-in for UnityEngine's GameObject, Component, Behaviour, MonoBehaviour and the
-// RequireComponent attribute. A GameObject's first component is its Transform; adding a
-// RectTransform replaces it (UI objects: new GameObject(name, typeof(RectTransform)), or a
-// component that requires RectTransform).
+// Stand-in for UnityEngine's GameObject, Component, MonoBehaviour and the RequireComponent
+// attribute. A GameObject's first component is its Transform; adding a RectTransform replaces it
+// (UI objects: new GameObject(name, typeof(RectTransform)), or a component that requires RectTransform).
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
         public readonly Type[] types;
@@ -44,22 +44,23 @@ namespace UnityEngine
 
         internal Component Attach(Component component)
         {
-            component.go = this;
+            component.gameObject = this;
             component.generation = generation;
             components.Add(component);
             return component;
         }
 
-        internal void ReplaceTransform(Transform t)
+        // The new transform takes the old one's place: its values, parent, children and place among its siblings.
+        private void ReplaceTransform(Transform t)
         {
             var old = transform;
-            t.go = this;
+            t.gameObject = this;
             t.generation = generation;
             components[0] = t;
             t.CopyFrom(old);
-            t.parentTransform = old.parentTransform;
+            t.parent = old.parent;
             t.children.AddRange(old.children);
-            foreach (var child in t.children) child.parentTransform = t;
+            foreach (var child in t.children) child.parent = t;
             var siblings = old.Siblings;
             if (siblings != null) siblings[siblings.IndexOf(old)] = t;
             old.destroyed = true;
@@ -76,7 +77,7 @@ namespace UnityEngine
                 return transform;
             }
             var component = Attach((Component)Activator.CreateInstance(type, true));
-            if (component is Behaviour behaviour && activeInHierarchy) PlayerLoop.Awake(behaviour);
+            if (component is MonoBehaviour behaviour && activeInHierarchy) PlayerLoop.Awake(behaviour);
             return component;
         }
 
@@ -84,12 +85,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 
-        public T GetComponent<T>()
-        {
-            foreach (var c in components)
-                if (c is T t) return t;
-            return default;
-        }
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
         // The object itself, then its active descendants depth first.
         public T[] GetComponentsInChildren<T>()
@@ -101,26 +97,9 @@ namespace UnityEngine
 
         private void Collect<T>(List<T> found)
         {
-            foreach (var c in components)
-                if (c is T t) found.Add(t);
+            found.AddRange(components.OfType<T>());
             foreach (var child in transform.children)
                 if (child.gameObject.activeSelf) child.gameObject.Collect(found);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            var found = GetComponentsInChildren<T>();
-            return found.Length > 0 ? found[0] : default;
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
         }
 
         // Activating wakes what became active in the hierarchy; deactivating stops its coroutines.
@@ -134,26 +113,26 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal GameObject go;
+        public GameObject gameObject { get; internal set; }
+        public Transform transform => gameObject.transform;
 
-        public GameObject gameObject => go;
-        public Transform transform => go.transform;
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-        public T GetComponent<T>() => go.GetComponent<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+                if (t.GetComponent<T>() is T c) return c;
+            return default;
+        }
     }
 
-    // Awake, Start, Update and OnDestroy are found by name on the most derived class, whatever
-    // their access (see PlayerLoop).
-    public class Behaviour : Component
+    // Every behaviour, the engine's own included. Awake, Start, Update and OnDestroy are found by name
+    // on the most derived class, whatever their access (see PlayerLoop).
+    public class MonoBehaviour : Component
     {
         internal bool awoke, started;
-    }
-
-    public class MonoBehaviour : Behaviour
-    {
 
         // Runs to the first yield at once; yields null (next frame) or WaitForSeconds.
         public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);

@@ -11,13 +11,8 @@ namespace UnityEngine
             this.x = x; this.y = y;
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -34,13 +29,7 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
         // t is clamped to [0, 1].
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = t < 0f ? 0f : t > 1f ? 1f : t;
-            return a + (b - a) * t;
-        }
-
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
     }
 
     public struct Rect

@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => (other is Object || other == null) && this == (other as Object);
         public override int GetHashCode() => base.GetHashCode();
 
@@ -42,36 +41,27 @@ namespace UnityEngine
             if (!(obj is null)) PlayerLoop.pendingDestroys.Add(obj);
         }
 
-        public static void DontDestroyOnLoad(Object target)
+        public static void DontDestroyOnLoad(GameObject target) => target.keep = true;
+
+        // Without a parent the clone keeps the original's world position; under a parent, its local position.
+        public static GameObject Instantiate(GameObject original, Transform parent = null)
         {
-            ((target as Component)?.gameObject ?? (GameObject)target).keep = true;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null);
-
-        // The clone keeps the original's local position under the new parent.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent);
-
-        private static T Clone<T>(T original, Transform parent) where T : Object
-        {
-            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            var root = CloneTree(source, map);
+            var root = CloneTree(original, map);
             foreach (var pair in map)
-                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
-            root.name = source.name + "(Clone)";
+                if (pair.Key is MonoBehaviour) CopyFields(pair.Key, pair.Value, map);
+            root.name = original.name + "(Clone)";
             if (parent != null) root.transform.Attach(parent);
-            else root.transform.localPosition = source.transform.position;
+            else root.transform.localPosition = original.transform.position;
             PlayerLoop.Wake(root);
-            return (T)map[original];
+            return root;
         }
 
         // The new components are constructed fresh: fields that are not serialized keep their
         // initial values.
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var clone = new GameObject(source.name) { activeSelfValue = source.activeSelf };
-            if (source.transform is RectTransform) clone.ReplaceTransform(new RectTransform());
+            var clone = new GameObject(source.name, source.transform.GetType()) { activeSelfValue = source.activeSelf };
             clone.transform.CopyFrom(source.transform);
             map[source] = clone;
             map[source.transform] = clone.transform;
@@ -86,7 +76,7 @@ namespace UnityEngine
         // types), not readonly, not [NonSerialized], of a type Unity serializes.
         private static void CopyFields(object source, object clone, Dictionary<Object, Object> map)
         {
-            for (var t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            for (var t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || t.Assembly == Engine)
                         && IsSerialized(f.FieldType))
@@ -95,11 +85,10 @@ namespace UnityEngine
 
         private static bool IsSerialized(Type t)
         {
-            if (t.IsArray) return t.GetArrayRank() == 1 && IsSerialized(t.GetElementType());
+            if (t.IsArray) return IsSerialized(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerialized(t.GetGenericArguments()[0]);
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                || !typeof(Delegate).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition
-                && (t.IsDefined(typeof(SerializableAttribute), false) || typeof(Events.UnityEventBase).IsAssignableFrom(t) || t.IsValueType && t.Assembly == Engine);
+                || !typeof(Delegate).IsAssignableFrom(t) && !t.IsAbstract && (t.IsDefined(typeof(SerializableAttribute), false) || t.IsValueType && t.Assembly == Engine);
         }
 
         // References into the cloned hierarchy point at the clones; serializable classes, lists and

@@ -14,7 +14,7 @@
 //   PlayerLoop.Errors                      exceptions thrown by Awake/Start/Update/OnDestroy and coroutines
 //                                          (logged to standard error and skipped, as Unity does)
 //   PlayerLoop.Reset()                     forgets every object (all read as destroyed) and all engine state
-// Life cycle for every Behaviour (MonoBehaviour and the engine's own). Start and Update run in hierarchy
+// Life cycle for every MonoBehaviour (the game's and the engine's own). Start and Update run in hierarchy
 // order: roots in order, each object's components, then its children.
 using System;
 using System.Collections;
@@ -32,7 +32,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -152,28 +151,16 @@ namespace UnityEngine
 
         internal static GameObject[] SceneRoots() => roots.Select(r => r.gameObject).Where(g => !g.keep).ToArray();
 
-        private static bool Live(Behaviour b) => b.Alive && b.gameObject.activeInHierarchy;
+        private static bool Live(MonoBehaviour b) => b.Alive && b.gameObject.activeInHierarchy;
 
-        private static List<Behaviour> Behaviours()
-        {
-            var found = new List<Behaviour>();
-            foreach (var root in roots) Collect(root.gameObject, found);
-            return found;
-        }
+        private static List<MonoBehaviour> Behaviours() => roots.SelectMany(r => r.gameObject.GetComponentsInChildren<MonoBehaviour>()).ToList();
 
-        private static void Collect(GameObject g, List<Behaviour> found)
-        {
-            if (!g.activeSelf) return;
-            found.AddRange(g.components.OfType<Behaviour>());
-            foreach (var child in g.transform.children) Collect(child.gameObject, found);
-        }
-
-        private static void Call(Behaviour b, string name)
+        private static void Call(MonoBehaviour b, string name)
         {
             var type = b.GetType();
             if (!methods.TryGetValue((type, name), out var method))
             {
-                for (var t = type; method == null && t != typeof(Behaviour); t = t.BaseType)
+                for (var t = type; method == null && t != typeof(MonoBehaviour); t = t.BaseType)
                     method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 methods[(type, name)] = method;
             }
@@ -187,7 +174,7 @@ namespace UnityEngine
             Console.Error.WriteLine(e);
         }
 
-        internal static void Awake(Behaviour b)
+        internal static void Awake(MonoBehaviour b)
         {
             if (b.awoke || building || b.gameObject.prefab) return;
             b.awoke = true;
@@ -197,16 +184,16 @@ namespace UnityEngine
         // Awake for what is active in the hierarchy and has not woken yet.
         internal static void Wake(GameObject g)
         {
-            if (!g.activeInHierarchy || building || g.prefab) return;
+            if (!g.activeInHierarchy) return;
             foreach (var c in g.components.ToArray())
-                if (c is Behaviour b && b.Alive && g.activeInHierarchy) Awake(b);
+                if (c is MonoBehaviour b && b.Alive && g.activeInHierarchy) Awake(b);
             foreach (var child in g.transform.children.ToArray()) Wake(child.gameObject);
         }
 
         internal static void ActivityChanged(GameObject g, bool wasActive)
         {
             if (!wasActive) Wake(g);
-            else if (!g.activeInHierarchy) StopCoroutines(c => !c.owner.gameObject.activeInHierarchy);
+            else if (!g.activeInHierarchy) coroutines.ForEach(c => c.stopped |= !c.owner.gameObject.activeInHierarchy);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -237,12 +224,6 @@ namespace UnityEngine
             return true;
         }
 
-        private static void StopCoroutines(Func<Coroutine, bool> which)
-        {
-            foreach (var c in coroutines)
-                if (which(c)) c.stopped = true;
-        }
-
         private static void DestroyPending()
         {
             while (pendingDestroys.Count > 0)
@@ -263,7 +244,7 @@ namespace UnityEngine
                 Subtree(g, all);
                 foreach (var x in all)
                     foreach (var c in x.components.ToArray())
-                        if (c is Behaviour b && b.awoke) Call(b, "OnDestroy");
+                        if (c is MonoBehaviour b && b.awoke) Call(b, "OnDestroy");
                 g.transform.Siblings?.Remove(g.transform);
                 foreach (var x in all)
                 {
@@ -271,15 +252,8 @@ namespace UnityEngine
                     x.components.ForEach(c => c.destroyed = true);
                 }
             }
-            else if (o is Component component)
-            {
-                if (component is Transform) return;
-                if (component is Behaviour b && b.awoke) Call(b, "OnDestroy");
-                component.gameObject.components.Remove(component);
-                component.destroyed = true;
-            }
             else o.destroyed = true;
-            StopCoroutines(c => !c.owner.Alive);
+            coroutines.ForEach(c => c.stopped |= !c.owner.Alive);
         }
 
         private static void Subtree(GameObject g, List<GameObject> all)

@@ -6,30 +6,27 @@ namespace UnityEngine
 {
     public class Transform : Component
     {
-        internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
         public Vector3 localEulerAngles { get; set; }
 
-        public Transform parent => parentTransform;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        public Transform parent { get; internal set; }
 
         public Vector3 position
         {
-            get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
-            set => localPosition = parentTransform == null ? value : value - parentTransform.position;
+            get => parent == null ? localPosition : parent.position + localPosition;
+            set => localPosition = parent == null ? value : value - parent.position;
         }
 
         // The list holding this transform: its parent's children or the scene's roots (none for a prefab root).
-        internal List<Transform> Siblings => parentTransform != null ? parentTransform.children : gameObject.prefab ? null : PlayerLoop.roots;
+        internal List<Transform> Siblings => parent != null ? parent.children : gameObject.prefab ? null : PlayerLoop.roots;
 
         internal void Attach(Transform newParent)
         {
             Siblings?.Remove(this);
-            parentTransform = newParent;
+            parent = newParent;
             Siblings?.Add(this);
         }
 
@@ -50,30 +47,12 @@ namespace UnityEngine
             PlayerLoop.ActivityChanged(gameObject, wasActive);
         }
 
-        public void SetAsLastSibling()
-        {
-            Attach(parentTransform);
-        }
+        public void SetAsLastSibling() => Attach(parent);
 
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            var e = localEulerAngles + new Vector3(xAngle, yAngle, zAngle);
-            localEulerAngles = new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z));
-        }
+        public void Rotate(float xAngle, float yAngle, float zAngle) => localEulerAngles += new Vector3(xAngle, yAngle, zAngle);
 
-        private static float Wrap(float angle) => (angle % 360f + 360f) % 360f;
-
-        // A path of child names separated by '/'.
-        public Transform Find(string path)
-        {
-            var t = this;
-            foreach (var part in path.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t == null) return null;
-            }
-            return t;
-        }
+        // A direct child by name.
+        public Transform Find(string name) => children.Find(c => c.name == name);
 
         public Transform FindChild(string name) => Find(name);
     }

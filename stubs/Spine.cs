@@ -1,5 +1,5 @@
 // Stand-in for the Spine runtime (namespace Spine): skeleton data read from Spine's JSON export (slots, default skin,
-// animations with attachment and event timelines), the posed skeleton and the animation state that plays it.
+// animations with attachment timelines and events), the posed skeleton and the animation state that plays it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,8 +15,6 @@ namespace Spine
         }
 
         public string Name { get; }
-
-        public override string ToString() => Name;
     }
 
     public class SlotData
@@ -50,13 +48,6 @@ namespace Spine
     public class Skin
     {
         private readonly Dictionary<int, List<Attachment>> _attachments = new Dictionary<int, List<Attachment>>();
-
-        public Skin(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
 
         internal void AddAttachment(int slotIndex, Attachment attachment)
         {
@@ -97,13 +88,7 @@ namespace Spine
         }
     }
 
-    public abstract class Timeline
-    {
-        // Poses the skeleton at time, or adds to firedEvents what was keyed after lastTime up to time.
-        public abstract void Apply(Skeleton skeleton, float lastTime, float time, List<Event> firedEvents);
-    }
-
-    public class AttachmentTimeline : Timeline
+    public class AttachmentTimeline
     {
         public int slotIndex;
         public float[] frames;
@@ -118,39 +103,27 @@ namespace Spine
 
         public int FrameCount => frames.Length;
 
-        // Before the first key the slot keeps what it has.
-        public override void Apply(Skeleton skeleton, float lastTime, float time, List<Event> firedEvents)
+        // Sets the attachment keyed last at or before time; before the first key the slot keeps what it has.
+        internal void Apply(Skeleton skeleton, float time)
         {
-            if (frames.Length == 0 || time < frames[0]) return;
             int frame = Array.FindLastIndex(frames, t => t <= time);
-            string name = AttachmentNames[frame];
-            skeleton.slots[slotIndex].attachment = name == null ? null : skeleton.skin.GetAttachment(slotIndex, name);
+            if (frame >= 0) skeleton.slots[slotIndex].attachment = skeleton.skin.GetAttachment(slotIndex, AttachmentNames[frame]);
         }
-    }
-
-    public class EventTimeline : Timeline
-    {
-        public readonly Event[] events;
-
-        public EventTimeline(Event[] events)
-        {
-            this.events = events;
-        }
-
-        public override void Apply(Skeleton skeleton, float lastTime, float time, List<Event> firedEvents) =>
-            firedEvents.AddRange(events.Where(e => e.time > lastTime && e.time <= time));
     }
 
     public class Animation
     {
         public readonly string name;
-        public List<Timeline> timelines;
+        public readonly List<AttachmentTimeline> timelines;
+        internal readonly Event[] events;
 
-        public Animation(string name, List<Timeline> timelines, float duration)
+        // Lasts to its last key.
+        public Animation(string name, List<AttachmentTimeline> timelines, Event[] events)
         {
             this.name = name;
             this.timelines = timelines;
-            Duration = duration;
+            this.events = events;
+            Duration = timelines.SelectMany(t => t.frames).Concat(events.Select(e => e.time)).DefaultIfEmpty().Max();
         }
 
         public string Name => name;
@@ -169,80 +142,62 @@ namespace Spine
     }
 
     // Reads the part of Spine's JSON export the game uses: slots with their setup attachment, the default skin's
-    // attachments per slot, events, and animations with slot attachment keys and event keys.
+    // attachments per slot, events, and animations with slot attachment keys and event keys, each key with its time.
     internal static class SkeletonJson
     {
         public static SkeletonData ReadSkeletonData(string json)
         {
-            var data = new SkeletonData();
+            var data = new SkeletonData { defaultSkin = new Skin() };
             using var doc = JsonDocument.Parse(json);
-            JsonElement root = doc.RootElement, e;
-            if (root.TryGetProperty("slots", out e))
-                foreach (var slot in e.EnumerateArray())
-                    data.slots.Add(new SlotData(data.slots.Count, slot.GetProperty("name").GetString(), Str(slot, "attachment")));
+            JsonElement root = doc.RootElement;
+            foreach (var slot in root.GetProperty("slots").EnumerateArray())
+                data.slots.Add(new SlotData(data.slots.Count, Name(slot), slot.TryGetProperty("attachment", out var setup) ? setup.GetString() : null));
 
-            data.defaultSkin = new Skin("default");
-            if (root.TryGetProperty("skins", out e) && e.TryGetProperty("default", out e))
-                foreach (var slot in e.EnumerateObject())
-                    foreach (var attachment in slot.Value.EnumerateObject())
-                        data.defaultSkin.AddAttachment(SlotIndex(data, slot.Name), new Attachment(attachment.Name));
+            foreach (var slot in root.GetProperty("skins").GetProperty("default").EnumerateObject())
+                foreach (var attachment in slot.Value.EnumerateObject())
+                    data.defaultSkin.AddAttachment(SlotIndex(data, slot.Name), new Attachment(attachment.Name));
 
-            var events = new Dictionary<string, EventData>();
-            if (root.TryGetProperty("events", out e))
-                foreach (var ev in e.EnumerateObject()) events[ev.Name] = new EventData(ev.Name);
+            var events = root.GetProperty("events").EnumerateObject().ToDictionary(ev => ev.Name, ev => new EventData(ev.Name));
 
-            if (root.TryGetProperty("animations", out e))
-                foreach (var anim in e.EnumerateObject())
+            foreach (var anim in root.GetProperty("animations").EnumerateObject())
+            {
+                var timelines = new List<AttachmentTimeline>();
+                foreach (var slot in anim.Value.GetProperty("slots").EnumerateObject())
                 {
-                    var timelines = new List<Timeline>();
-                    float duration = 0;
-                    if (anim.Value.TryGetProperty("slots", out var slots))
-                        foreach (var slot in slots.EnumerateObject())
-                        {
-                            if (!slot.Value.TryGetProperty("attachment", out var keys)) continue;
-                            var timeline = new AttachmentTimeline(keys.GetArrayLength()) { slotIndex = SlotIndex(data, slot.Name) };
-                            int i = 0;
-                            foreach (var key in keys.EnumerateArray())
-                            {
-                                duration = Math.Max(duration, timeline.frames[i] = Time(key));
-                                timeline.AttachmentNames[i++] = Str(key, "name");
-                            }
-                            timelines.Add(timeline);
-                        }
-                    if (anim.Value.TryGetProperty("events", out var eventKeys))
+                    var keys = slot.Value.GetProperty("attachment");
+                    var timeline = new AttachmentTimeline(keys.GetArrayLength()) { slotIndex = SlotIndex(data, slot.Name) };
+                    int i = 0;
+                    foreach (var key in keys.EnumerateArray())
                     {
-                        var keys = eventKeys.EnumerateArray()
-                            .Select(key => new Event(Time(key), events[key.GetProperty("name").GetString()])).ToArray();
-                        timelines.Add(new EventTimeline(keys));
-                        duration = keys.Aggregate(duration, (d, ev) => Math.Max(d, ev.time));
+                        timeline.frames[i] = Time(key);
+                        timeline.AttachmentNames[i++] = Name(key);
                     }
-                    data.animations.Add(new Animation(anim.Name, timelines, duration));
+                    timelines.Add(timeline);
                 }
+                var eventKeys = anim.Value.TryGetProperty("events", out var keyList)
+                    ? keyList.EnumerateArray().Select(key => new Event(Time(key), events[Name(key)])).ToArray() : new Event[0];
+                data.animations.Add(new Animation(anim.Name, timelines, eventKeys));
+            }
             return data;
         }
 
-        private static int SlotIndex(SkeletonData data, string name) =>
-            data.slots.FindIndex(s => s.Name == name) is var i && i >= 0 ? i : throw new FormatException("unknown slot: " + name);
+        private static int SlotIndex(SkeletonData data, string name) => data.slots.FindIndex(s => s.Name == name);
 
-        private static string Str(JsonElement element, string property) =>
-            element.TryGetProperty(property, out var value) && value.ValueKind == JsonValueKind.String ? value.GetString() : null;
+        private static string Name(JsonElement element) => element.GetProperty("name").GetString();
 
-        private static float Time(JsonElement key) => key.TryGetProperty("time", out var t) ? t.GetSingle() : 0f;
+        private static float Time(JsonElement key) => key.GetProperty("time").GetSingle();
     }
 
     public class Skeleton
     {
-        public readonly SkeletonData data;
         internal readonly List<Slot> slots;
         public Skin skin;
 
         // Slots start in the setup pose: their setup attachment from the default skin, opaque.
         public Skeleton(SkeletonData data)
         {
-            this.data = data;
             skin = data.defaultSkin;
-            slots = data.slots.Select(d => new Slot(d)
-                { attachment = d.AttachmentName == null ? null : skin.GetAttachment(d.Index, d.AttachmentName) }).ToList();
+            slots = data.slots.Select(d => new Slot(d) { attachment = skin.GetAttachment(d.Index, d.AttachmentName) }).ToList();
         }
 
         // Null for an unknown name.
@@ -272,36 +227,28 @@ namespace Spine
         }
     }
 
+    // One track, index 0: the only one the game plays on.
     public class AnimationState
     {
         public delegate void TrackEntryDelegate(TrackEntry trackEntry);
 
         public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
 
-        private readonly List<TrackEntry> _tracks = new List<TrackEntry>();
-        private readonly List<Event> _firedEvents = new List<Event>();
+        private TrackEntry _current;
 
         public event TrackEntryDelegate Start, Complete;
         public event TrackEntryEventDelegate Event;
 
-        // The current entry of each track (null for an empty one).
-        internal IReadOnlyList<TrackEntry> Tracks => _tracks;
-
-        public TrackEntry GetCurrent(int trackIndex) => trackIndex < _tracks.Count ? _tracks[trackIndex] : null;
+        // Null before the first animation.
+        public TrackEntry GetCurrent(int trackIndex) => _current;
 
         // Queues the animation after the track's last entry; a delay of 0 or less starts it when that entry ends (for a
         // looping one, at the end of its loop then playing), a positive delay that many seconds after that entry began.
         // On an empty track the entry becomes current at once.
         public TrackEntry AddAnimation(int trackIndex, Animation animation, bool loop, float delay)
         {
-            while (_tracks.Count <= trackIndex) _tracks.Add(null);
-            var last = _tracks[trackIndex];
-            if (last == null)
-            {
-                var entry = new TrackEntry(animation, loop, 0f);
-                SetCurrent(trackIndex, entry);
-                return entry;
-            }
+            if (_current == null) return SetCurrent(new TrackEntry(animation, loop, 0f));
+            var last = _current;
             while (last.next != null) last = last.next;
             if (delay <= 0)
             {
@@ -311,47 +258,39 @@ namespace Spine
             return last.next = new TrackEntry(animation, loop, delay);
         }
 
-        // Advances every track; an entry fires its events and completions, and hands over to the next queued entry when
+        // Advances the track; an entry fires its events and completions, and hands over to the next queued entry when
         // that one's delay has passed, the time left over going to the new entry.
         public void Update(float delta)
         {
-            for (int i = 0; i < _tracks.Count; i++)
+            if (_current == null) return;
+            float time = _current.trackTime + delta;
+            while (_current.next != null && time >= _current.next.delay)
             {
-                var current = _tracks[i];
-                if (current == null) continue;
-                float time = current.trackTime + delta;
-                while (current.next != null && time >= current.next.delay)
-                {
-                    var next = current.next;
-                    Advance(current, next.delay);
-                    time -= next.delay;
-                    SetCurrent(i, next);
-                    current = next;
-                }
-                Advance(current, time);
+                var next = _current.next;
+                Advance(_current, next.delay);
+                time -= next.delay;
+                SetCurrent(next);
             }
+            Advance(_current, time);
         }
 
-        // Sets the keyed attachments of each track's current animation on the skeleton.
+        // Sets the keyed attachments of the current animation on the skeleton.
         public void Apply(Skeleton skeleton)
         {
-            foreach (var entry in _tracks)
-            {
-                if (entry == null) continue;
-                float d = entry.Animation.Duration;
-                float time = entry.loop && d > 0 ? entry.trackTime % d : Math.Min(entry.trackTime, d);
-                foreach (var timeline in entry.Animation.timelines)
-                    if (!(timeline is EventTimeline)) timeline.Apply(skeleton, time, time, null);
-            }
+            if (_current == null) return;
+            float d = _current.Animation.Duration;
+            float time = _current.loop && d > 0 ? _current.trackTime % d : Math.Min(_current.trackTime, d);
+            foreach (var timeline in _current.Animation.timelines) timeline.Apply(skeleton, time);
         }
 
-        private void SetCurrent(int trackIndex, TrackEntry entry)
+        private TrackEntry SetCurrent(TrackEntry entry)
         {
-            _tracks[trackIndex] = entry;
+            _current = entry;
             entry.delay = 0;
             entry.trackTime = 0;
             entry.lastTime = -1f;
             Start?.Invoke(entry);
+            return entry;
         }
 
         // Moves the entry to the track time, firing the events keyed on the way and Complete at each end of the
@@ -364,10 +303,8 @@ namespace Spine
             entry.trackTime = entry.lastTime = time;
             while (true)
             {
-                _firedEvents.Clear();
-                foreach (var timeline in entry.Animation.timelines)
-                    if (timeline is EventTimeline) timeline.Apply(null, from, Math.Min(time - start, d), _firedEvents);
-                foreach (var e in _firedEvents) Event?.Invoke(entry, e);
+                float to = Math.Min(time - start, d);
+                foreach (var e in entry.Animation.events.Where(e => e.time > from && e.time <= to)) Event?.Invoke(entry, e);
                 if (!(from < d && d <= time - start)) break;
                 Complete?.Invoke(entry);
                 if (!entry.loop || d <= 0) break;

@@ -20,16 +20,13 @@ namespace Spine.Unity
 
         public AnimationState AnimationState { get; private set; }
 
-        // For the host's screen: the current animation's name per track (null for an empty track).
+        // For the host's screen: the current animation's name (none before the first).
         public IEnumerable<string> CurrentAnimationNames =>
-            AnimationState == null ? Enumerable.Empty<string>() : AnimationState.Tracks.Select(t => t?.Animation.Name);
+            AnimationState?.GetCurrent(0) is TrackEntry t ? new[] { t.Animation.Name } : Enumerable.Empty<string>();
 
         // For the host's screen: the slots that show something (an attachment and an alpha above 0).
         public IEnumerable<Slot> VisibleSlots =>
             Skeleton == null ? Enumerable.Empty<Slot>() : Skeleton.slots.Where(s => s.attachment != null && s.a > 0);
-
-        // For tests: forget the shared skeleton data, so the next graphic reads it afresh.
-        public static void ClearLoaded() => Loaded.Clear();
 
         private void Awake()
         {

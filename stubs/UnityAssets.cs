@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public byte[] bytes { get; }
 
-        public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
+        public string text => Encoding.UTF8.GetString(bytes);
     }
 
     public class Texture2D : Object
@@ -29,20 +29,12 @@ namespace UnityEngine
 
         public int height { get; private set; }
 
-        // Decodes a PNG or JPEG and takes its size; false when the bytes are no image.
-        public bool LoadImage(byte[] data)
+        // Decodes a PNG or JPEG and takes its size.
+        public void LoadImage(byte[] data)
         {
-            try
-            {
-                ImageResult image = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha);
-                width = image.Width;
-                height = image.Height;
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            ImageResult image = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha);
+            width = image.Width;
+            height = image.Height;
         }
     }
 
@@ -59,44 +51,28 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+        // Seconds of sound, from a canonical 44-byte WAV header: data size over byte rate.
         public AudioClip(byte[] data)
         {
-            length = WavLength(data);
+            length = BitConverter.ToInt32(data, 40) / (float)BitConverter.ToInt32(data, 28);
         }
 
-        // Seconds of sound; known for WAV data, 0 otherwise.
         public float length { get; }
-
-        private static float WavLength(byte[] d)
-        {
-            if (d.Length < 12 || Encoding.ASCII.GetString(d, 0, 4) != "RIFF") return 0f;
-            int byteRate = 0;
-            for (int i = 12; i + 8 <= d.Length; i += 8 + BitConverter.ToInt32(d, i + 4) + (BitConverter.ToInt32(d, i + 4) & 1))
-            {
-                string id = Encoding.ASCII.GetString(d, i, 4);
-                if (id == "fmt " && i + 20 <= d.Length) byteRate = BitConverter.ToInt32(d, i + 16);
-                if (id == "data") return byteRate > 0 ? BitConverter.ToInt32(d, i + 4) / (float)byteRate : 0f;
-            }
-            return 0f;
-        }
     }
 
     // No sound device: playing only changes the state, and a clip that does not loop stops after its length.
-    public class AudioSource : Behaviour
+    public class AudioSource : MonoBehaviour
     {
-        [SerializeField] private AudioClip _clip;
-        [SerializeField] private bool _loop;
-        [SerializeField] private float _volume = 1f;
         private bool _playing;
         private float _startedAt;
 
-        public AudioClip clip { get => _clip; set => _clip = value; }
+        public AudioClip clip { get; set; }
 
-        public bool loop { get => _loop; set => _loop = value; }
+        public bool loop { get; set; }
 
-        public float volume { get => _volume; set => _volume = Mathf.Clamp01(value); }
+        public float volume { get; set; } = 1f;
 
-        public bool isPlaying => _playing && _clip != null && (_loop || Time.time - _startedAt <= _clip.length);
+        public bool isPlaying => _playing && clip != null && (loop || Time.time - _startedAt <= clip.length);
 
         public void Play()
         {

@@ -40,7 +40,7 @@ namespace UnityEngine
             File.WriteAllText(_loadedFrom, JsonSerializer.Serialize(_values));
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key, int defaultValue)
         {
             string v = Get(key, "i:");
             return v != null ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;

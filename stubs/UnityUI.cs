@@ -1,58 +1,44 @@
-// Stand-in for UnityEngine.UI: Text and Image (on their Graphic base) and Button (on its Selectable base).
+// Stand-in for UnityEngine.UI: Text, Image and Button, each on a RectTransform.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public abstract class Graphic : MonoBehaviour
+    public class Text : MonoBehaviour
     {
-        [SerializeField] private Color _color = Color.white;
+        private string _text = "";
 
-        public Color color { get => _color; set => _color = value; }
-
-        public RectTransform rectTransform => GetComponent<RectTransform>();
-    }
-
-    public class Text : Graphic
-    {
-        [SerializeField] private string _text = "";
+        public Color color { get; set; }
 
         public string text { get => _text; set => _text = value ?? ""; }
     }
 
-    public class Image : Graphic
+    [RequireComponent(typeof(RectTransform))]
+    public class Image : MonoBehaviour
     {
-        [SerializeField] private Sprite _sprite;
         private Sprite _overrideSprite;
 
-        public Sprite sprite { get => _sprite; set => _sprite = value; }
+        public Sprite sprite { get; set; }
 
         // Reads back the sprite shown: the override when set, else the sprite.
-        public Sprite overrideSprite { get => _overrideSprite != null ? _overrideSprite : _sprite; set => _overrideSprite = value; }
+        public Sprite overrideSprite { get => _overrideSprite != null ? _overrideSprite : sprite; set => _overrideSprite = value; }
 
         // Sizes the rect to the shown sprite's pixel size.
         public void SetNativeSize()
         {
             Sprite shown = overrideSprite;
-            if (shown != null) rectTransform.sizeDelta = new Vector2(shown.rect.width, shown.rect.height);
+            if (shown != null) GetComponent<RectTransform>().sizeDelta = new Vector2(shown.rect.width, shown.rect.height);
         }
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Selectable : MonoBehaviour
+    public class Button : MonoBehaviour
     {
-        [SerializeField] private bool _interactable = true;
-
-        public bool interactable { get => _interactable; set => _interactable = value; }
+        public bool interactable { get; set; } = true;
 
         public Image image => GetComponent<Image>();
-    }
 
-    public class Button : Selectable
-    {
-        [SerializeField] private ButtonClickedEvent _onClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick => _onClick;
+        public ButtonClickedEvent onClick { get; private set; } = new ButtonClickedEvent();
 
         [System.Serializable]
         public class ButtonClickedEvent : UnityEvent

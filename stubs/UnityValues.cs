@@ -7,12 +7,10 @@ namespace UnityEngine
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b, float a = 1f)
+        public Color(float r, float g, float b, float a)
         {
             this.r = r; this.g = g; this.b = b; this.a = a;
         }
-
-        public static Color white => new Color(1f, 1f, 1f);
     }
 
     public struct Color32
@@ -48,9 +46,8 @@ namespace UnityEngine
     {
         private static readonly System.Random _random = new System.Random();
 
-        // The int range excludes max (max == min gives min; max < min draws from (max, min]).
-        public static int Range(int min, int max) =>
-            max > min ? _random.Next(min, max) : max == min ? min : _random.Next(max + 1, min + 1);
+        // The int range excludes max (min when max <= min).
+        public static int Range(int min, int max) => max > min ? _random.Next(min, max) : min;
 
         // The float range includes both ends.
         public static float Range(float min, float max) =>

@@ -72,9 +72,10 @@ namespace VoxelBusters.NativePlugins
         // What is scheduled and not cancelled, in scheduling order.
         public List<CrossPlatformNotification> ScheduledNotifications { get; } = new List<CrossPlatformNotification>();
 
-        public NotificationType RegisteredTypes { get; private set; }
-
-        public void RegisterNotificationTypes(NotificationType types) => RegisteredTypes = types;
+        // Asks the user to allow these kinds of notification; nothing to ask here.
+        public void RegisterNotificationTypes(NotificationType types)
+        {
+        }
 
         public void ScheduleLocalNotification(CrossPlatformNotification notification) => ScheduledNotifications.Add(notification);
 
