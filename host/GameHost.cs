@@ -1,3 +1,4 @@
+// Host: Unity's player: starts a scene, runs the player loop at 30 frames a game second, takes the typed commands and prints the screen.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,11 +16,10 @@ using VoxelBusters.NativePlugins;
 
 namespace Host
 {
-    // Unity's player: starts a scene, runs the player loop at 30 frames a game second, takes the
-    // typed commands and prints the screen. Tests drive it in process: Start, then Run per command.
+    // Tests drive it in process: Start, then Run per command.
     public class GameHost
     {
-        public const int FramesPerSecond = 30;
+        private const int FramesPerSecond = 30;
         private const int SettleFrames = 10;
 
         // Errors logged by Debug.LogError, exceptions thrown by game code, and failed commands.
@@ -91,7 +91,7 @@ namespace Host
         // The scene's name, then each active object that shows something, indented by depth: its
         // text, its button [N] (tap number; "off" when not interactable), its sprite <name>, a
         // skeleton's animation and visible slots.
-        public string Screen()
+        private string Screen()
         {
             var lines = new List<(GameObject go, string parts)>();
             _tappable = new List<GameObject>();
@@ -133,7 +133,7 @@ namespace Host
             SceneManager.GetActiveScene().GetRootGameObjects().Where(r => r.activeSelf && r.transform is RectTransform)
                 .SelectMany(r => new[] { r }.Concat(GameObjectUtils.GetUiChildObjects(r)));
 
-        private static IEnumerable<T> Own<T>(GameObject go) =>
+        internal static IEnumerable<T> Own<T>(GameObject go) =>
             go.GetComponentsInChildren<T>().Where(c => ((Component)(object)c).gameObject == go);
 
         private static bool Tappable(GameObject go) => go.GetComponent<Button>() != null || Own<IPointerClickHandler>(go).Any();
@@ -144,9 +144,9 @@ namespace Host
             var button = go.GetComponent<Button>();
             if (!go.activeInHierarchy || button != null && !button.interactable) return;
             var data = new PointerEventData();
-            foreach (var h in Own<IPointerDownHandler>(go).ToList()) h.OnPointerDown(data);
-            foreach (var h in Own<IPointerUpHandler>(go).ToList()) h.OnPointerUp(data);
-            foreach (var h in Own<IPointerClickHandler>(go).ToList()) h.OnPointerClick(data);
+            foreach (var h in Own<IPointerDownHandler>(go)) h.OnPointerDown(data);
+            foreach (var h in Own<IPointerUpHandler>(go)) h.OnPointerUp(data);
+            foreach (var h in Own<IPointerClickHandler>(go)) h.OnPointerClick(data);
             button?.onClick.Invoke();
         }
 
@@ -201,9 +201,11 @@ namespace Host
             if (type.IsPrimitive) return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
             var go = Resolve(arg);
             if (type != typeof(GameObject))
-                for (var t = go.transform; ; t = t.parent)
-                    if (t == null) throw new ArgumentException("no " + type.Name + " at " + go.name);
-                    else if (t.gameObject.GetComponent(type) != null) return t.gameObject.GetComponent(type);
+            {
+                for (var t = go.transform; t != null; t = t.parent)
+                    if (t.gameObject.GetComponent(type) is Component c) return c;
+                throw new ArgumentException("no " + type.Name + " at " + go.name);
+            }
             // The object a tapped button belongs to: itself or the nearest parent with a game script
             // other than the ButtonSound and ScaleButton that every button carries.
             for (var t = go.transform; t != null; t = t.parent)
@@ -232,17 +234,6 @@ namespace Host
             public override void Write(char c)
             {
                 _out.Write(c);
-                Track(c);
-            }
-
-            public override void Write(string s)
-            {
-                _out.Write(s);
-                foreach (char c in s ?? "") Track(c);
-            }
-
-            private void Track(char c)
-            {
                 if (c != '\n') _line.Append(c);
                 else
                 {
@@ -287,12 +278,10 @@ namespace Host
                 }
             }
 
+            // A dictionary's items as DictionaryEntry.
             private static IEnumerable<object> Items(object v)
             {
-                if (!(v is IDictionary d)) return ((IEnumerable)v).Cast<object>();
-                var entries = new List<object>();
-                for (var e = d.GetEnumerator(); e.MoveNext();) entries.Add(e.Entry);
-                return entries;
+                for (var e = v is IDictionary d ? d.GetEnumerator() : ((IEnumerable)v).GetEnumerator(); e.MoveNext();) yield return e.Current;
             }
 
             private static bool Clearable(object v) =>

@@ -1,8 +1,8 @@
+// Host: the console program: dotnet run --project host [--data DIR] [--scene NAME]; commands on standard input, the screen on standard output.
 using System;
 
 namespace Host
 {
-    // dotnet run --project host [--data DIR] [--scene NAME]: commands on standard input, the screen on standard output.
     public static class Program
     {
         public static void Main(string[] args)

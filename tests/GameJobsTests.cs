@@ -8,10 +8,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Jobs 5-8 of issue 7, played through the host.
-public class GameJobsTests : TestBase
+public class GameJobsTests : HostDriver
 {
-	private const string Random = "_randomLetter\\d\\(Clone\\) \\[(\\d+)\\]\\n\\s+_text \"(.)\"";
-
 	[Fact]
 	public void HintsFromTheLensAndTheVisor()
 	{
@@ -19,58 +17,52 @@ public class GameJobsTests : TestBase
 		Wear(InventorySlotType.CommonSlot1, UpgradeType.OcularVisor);
 		var hints = (HintType[])Enum.GetValues(typeof(HintType));
 		foreach (var t in hints) HintHelper.SetHintsCount(t, 2);
-		var host = Theme();
-		for (int i = 1; i <= 3; i++) host.Run("call InventoryDialogController.OnHintItemClicked _btnTake#" + i);
+		Theme();
+		for (int i = 1; i <= 3; i++) Run("call InventoryDialogController.OnHintItemClicked _btnTake#" + i);
 		Assert.All(hints, t => Assert.Equal(1, InventoryHelper.GetActiveHintCount(t)));
-		host.Run("back");
 		// FRANCE: the visor opens letters 2 and 4 and hides 5 of the 14 extra letters.
-		var s = host.Run("back");
+		var s = Run("back", "back");
 		Assert.Equal("_R_N__", Word(s));
-		Assert.Equal(13, Regex.Matches(s, Random).Count);
+		Assert.Equal(13, Letters(s).Count);
 
-		Assert.Equal(3, Word(host.Run("call ThemeGameSceneControlled.OnRandomLetterHintClicked")).Count(char.IsLetter));
-		Assert.Matches("^FR.N.E$", Word(host.Run("call ThemeGameSceneControlled.OnFirstAndLastHintClicked")));
-		s = host.Run("call ThemeGameSceneControlled.OnRemoveRedundantHintClicked");
-		var left = Regex.Matches(s, Random).Select(m => m.Groups[2].Value).ToList();
+		Assert.Equal(3, Word(Run("call ThemeGameSceneControlled.OnRandomLetterHintClicked")).Count(char.IsLetter));
+		Assert.Matches("^FR.N.E$", Word(Run("call ThemeGameSceneControlled.OnFirstAndLastHintClicked")));
+		s = Run("call ThemeGameSceneControlled.OnRemoveRedundantHintClicked");
+		var left = Letters(s).Select(m => m.Groups[2].Value).ToList();
 		Assert.Equal("FRANCE", Word(s).Replace("_", Assert.Single(left)));
 		// Opened letters are locked: a tap does not take them out.
-		Assert.StartsWith("F", Word(host.Run("tap _answerLetter(Clone)")));
+		Assert.StartsWith("F", Word(Run("tap _answerLetter(Clone)")));
 		Assert.All(hints, t => Assert.Equal((1, 0), (HintHelper.GetHintsCount(t), InventoryHelper.GetActiveHintCount(t))));
 
 		// Mistake: a hint with none loaded.
-		Assert.Contains("text \"You have no hints of this kind\"", host.Run("call ThemeGameSceneControlled.OnRandomLetterHintClicked"));
+		Assert.Contains("text \"You have no hints of this kind\"", Run("call ThemeGameSceneControlled.OnRandomLetterHintClicked"));
 		Assert.Equal(1, HintHelper.GetHintsCount(HintType.RandomLetter));
-		Assert.Empty(host.Errors);
+		Assert.Empty(_host.Errors);
 	}
 
 	[Fact]
 	public void OpenTheWordForAVideo()
 	{
-		var host = Theme();
-		host.Run("back");
-		host.Run("back");
-		host.Run("tap _randomLetter2(Clone)");
-		host.Run("call ThemeGameSceneControlled.WatchVideoToOpenWord");
-		var s = host.Run("call TwoButtonsDialogController.OnPositiveClicked");
+		Theme();
+		Run("back", "back", "tap _randomLetter2(Clone)", "call ThemeGameSceneControlled.WatchVideoToOpenWord");
+		var s = Run("call TwoButtonsDialogController.OnPositiveClicked");
 		Assert.Equal("FRANCE", Word(s));
 		Assert.Contains("_openWordButton [1 off]\n  _openWordText \"59:5", s);
 		Assert.InRange(DateTime.UtcNow - PrefsHelper.GetTime("open_word_time"), TimeSpan.Zero, TimeSpan.FromMinutes(1));
-		Assert.Empty(host.Errors);
+		Assert.Empty(_host.Errors);
 	}
 
 	[Fact]
 	public void ShareTheQuestion()
 	{
-		var host = Theme();
-		host.Run("back");
-		host.Run("back");
-		host.Run("call ThemeGameSceneControlled.ShareScreenshot");
+		Theme();
+		Run("back", "back", "call ThemeGameSceneControlled.ShareScreenshot");
 		TextWriter output = Console.Out, shared = new StringWriter();
 		Console.SetOut(shared);
-		try { host.Run("call TwoButtonsDialogController.OnPositiveClicked"); }
+		try { Run("call TwoButtonsDialogController.OnPositiveClicked"); }
 		finally { Console.SetOut(output); }
 		Assert.StartsWith("share: Help me guess this picture from the theme \"Countries\"!", shared.ToString());
-		Assert.Empty(host.Errors);
+		Assert.Empty(_host.Errors);
 	}
 
 	[Fact]
@@ -80,46 +72,33 @@ public class GameJobsTests : TestBase
 		Wear(InventorySlotType.CommonSlot1, UpgradeType.SimCard);
 		Wear(InventorySlotType.YinYangTattooSlot, UpgradeType.YinYangTattoo);
 		Wear(InventorySlotType.CloverTattooSlot, UpgradeType.CloverTattoo);
-		var host = new Host.GameHost();
-		host.Start(DataPath);
-		host.Run("call CommonScene.OpenLevelsScene");
-		host.Run("call LevelsSceneController.SetSelectedLevel 1");
-		host.Run("call LevelsSceneController.SetSelectedLevel 1");
-		host.Run("call TwoButtonsDialogController.OnPositiveClicked");
-		host.Run("back");
+		Start();
+		Run("call CommonScene.OpenLevelsScene", "call LevelsSceneController.SetSelectedLevel Exam", "call LevelsSceneController.SetSelectedLevel Exam",
+			"call TwoButtonsDialogController.OnPositiveClicked", "back");
 		// 5 minutes, 2.5 more for the SIM card, 1 more for the yin-yang tattoo.
-		Assert.Contains("_txtTimer \"08:2", host.Run("back"));
+		Assert.Contains("_txtTimer \"08:2", Run("back"));
 
-		Put(host, Answer());
-		var s = host.Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
+		Put(Answer());
+		var s = Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
 		Assert.StartsWith("GameScreenExam", s);
 		Assert.Contains("anim=Happy", s);
 		Assert.DoesNotMatch("[A-Z]", Word(s));
 
-		// Wrong in every place: the loss, which the clover forgives once.
+		// Wrong in every place: the loss, which the clover forgives once; the exam goes on with the time left.
 		var answer = Answer();
-		Put(host, answer.Substring(1) + answer[0]);
-		s = host.Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
+		Put(answer.Substring(1) + answer[0]);
+		s = Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
 		Assert.StartsWith("ResultScreenLoose", s);
-		Assert.Contains("_buttonTextLine2 \"Continue\"\n  _txtNumber \"08:", s);
-		Assert.StartsWith("GameScreenExam", host.Run("call LooseResultSceneController.RestartOrExitOrContinue"));
+		var time = Regex.Match(s, "_buttonTextLine2 \"Continue\"\n  _txtNumber (\"08:\\d\\d\")");
+		Assert.True(time.Success, s);
+		s = Run("call LooseResultSceneController.RestartOrExitOrContinue");
+		Assert.StartsWith("GameScreenExam", s);
+		Assert.Contains("_txtTimer " + time.Groups[1].Value, s);
 
-		s = host.Run("wait 510");
+		s = Run("wait 510");
 		Assert.StartsWith("ResultScreenDraw", s);
 		Assert.Contains("\"Almost! The exam is not passed this time\"", s);
-		Assert.Empty(host.Errors);
-	}
-
-	// The Country theme's first question, the inventory open after its help is closed.
-	private Host.GameHost Theme()
-	{
-		var host = new Host.GameHost();
-		host.Start(DataPath);
-		host.Run("call CommonScene.OpenLevelsScene");
-		host.Run("call LevelsSceneController.SetSelectedLevel 3");
-		host.Run("call LevelsSceneController.SetSelectedLevel 3");
-		host.Run("back");
-		return host;
+		Assert.Empty(_host.Errors);
 	}
 
 	// The answer slots, '_' where empty.
@@ -130,16 +109,4 @@ public class GameJobsTests : TestBase
 	private static string Answer() => string.Concat((IEnumerable<string>)typeof(GameSceneController)
 		.GetField("_localizedWords", BindingFlags.NonPublic | BindingFlags.Instance)
 		.GetValue(SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponent<GameSceneController>()).First(c => c != null)));
-
-	private static void Put(Host.GameHost host, string letters)
-	{
-		foreach (char c in letters)
-			host.Run("tap " + Regex.Matches(host.Screen(), Random).First(m => m.Groups[2].Value == c.ToString()).Groups[1].Value);
-	}
-
-	private static void Wear(InventorySlotType slot, UpgradeType type)
-	{
-		UpgradesHelper.SetUpgradePurchased(UpgradesContainer.GetUpgrade(type), true);
-		InventoryHelper.SetActiveUpgrade(slot, UpgradesContainer.GetUpgrade(type));
-	}
 }

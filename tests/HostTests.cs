@@ -1,28 +1,26 @@
-using Host;
 using Xunit;
 
-public class HostTests : TestBase
+public class HostTests : HostDriver
 {
 	[Fact]
 	public void StartsAtMainMenuAndOpensEveryDialogAndScene()
 	{
-		var host = new GameHost();
-		Assert.Contains("_levelText \"Level 0\"", host.Start(DataPath));
-		host.Run("back");
+		Assert.Contains("_levelText \"Level 0\"", Start());
+		Run("back");
 		foreach (var (method, prefab) in new[] { ("OpenGameShop", "gameShop"), ("OpenPremShop", "premShop"),
 			("OpenInventory", "inventory"), ("OpenSettings", "settings"), ("OpenRateDialog", "rate"), ("OpenWheelDialog", "wheel") })
 		{
-			Assert.Contains(prefab + "(Clone)", host.Run("call CommonScene." + method));
+			Assert.Contains(prefab + "(Clone)", Run("call CommonScene." + method));
 			// The inventory's help overlay closes first.
 			if (prefab == "inventory")
-				host.Run("back");
-			Assert.DoesNotContain(prefab + "(Clone)", host.Run("back"));
+				Run("back");
+			Assert.DoesNotContain(prefab + "(Clone)", Run("back"));
 		}
 
 		// The draw result scene is reached by play (ResultJobsTests): started on its own it fills in an editor sample.
 		foreach (var scene in new[] { "LevelMenu", "GameScreenTheme", "GameScreenExam", "ResultScreenWin", "ResultScreenLoose", "MainMenu" })
-			Assert.StartsWith(scene + "\n", host.Run("scene " + scene));
-		Assert.False(host.Quit);
-		Assert.Empty(host.Errors);
+			Assert.StartsWith(scene + "\n", Run("scene " + scene));
+		Assert.False(_host.Quit);
+		Assert.Empty(_host.Errors);
 	}
 }

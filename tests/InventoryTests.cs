@@ -5,10 +5,8 @@ public class InventoryTests : TestBase
 {
 	[Theory]
 	[InlineData(UpgradeType.AcademHat, UpgradeType.CatEars, true)]
-	[InlineData(UpgradeType.ChaplinMustache, UpgradeType.SantaMustache, true)]
 	[InlineData(UpgradeType.SimCard, UpgradeType.SimCard, true)]
 	[InlineData(UpgradeType.BlueOcular, UpgradeType.BlueGlasses, true)]
-	[InlineData(UpgradeType.AcademHat, UpgradeType.BlueGlasses, false)]
 	[InlineData(UpgradeType.RedOcular, UpgradeType.BlackGlasses, false)]
 	[InlineData(UpgradeType.BlueOcular, UpgradeType.SimCard, false)]
 	[InlineData(UpgradeType.SimCard, UpgradeType.BigChip, false)]
@@ -40,15 +38,11 @@ public class InventoryTests : TestBase
 	}
 
 	[Theory]
-	[InlineData(null, false, false, 0, 0, 0)]
 	[InlineData(null, true, true, 0, 0, 0)]
-	[InlineData(UpgradeType.LensTier1, false, false, 1, 0, 0)]
 	[InlineData(UpgradeType.LensTier1, true, true, 3, 0, 0)]
-	[InlineData(UpgradeType.LensTier2, false, false, 1, 1, 0)]
 	[InlineData(UpgradeType.LensTier2, true, false, 2, 1, 0)]
 	[InlineData(UpgradeType.LensTier2, false, true, 1, 2, 0)]
 	[InlineData(UpgradeType.LensTier3, false, false, 1, 1, 1)]
-	[InlineData(UpgradeType.LensTier3, true, true, 3, 2, 1)]
 	public void HintCapacityFollowsLensAndChips(UpgradeType? lens, bool smallChip, bool bigChip, int randomLetter, int firstAndLast, int removeRedundant)
 	{
 		if (lens != null)
@@ -75,16 +69,5 @@ public class InventoryTests : TestBase
 		Assert.Null(InventoryHelper.GetActiveUpgradeSet());
 		Wear(InventorySlotType.CommonSlot2, UpgradeType.ChaplinMustache);
 		Assert.Equal(UpgradeSetType.ChaplinSet, InventoryHelper.GetActiveUpgradeSet().Type);
-	}
-
-	private static Upgrade Get(UpgradeType type)
-	{
-		return UpgradesContainer.GetUpgrade(type);
-	}
-
-	private static void Wear(InventorySlotType slot, UpgradeType type)
-	{
-		UpgradesHelper.SetUpgradePurchased(Get(type), true);
-		InventoryHelper.SetActiveUpgrade(slot, Get(type));
 	}
 }

@@ -1,31 +1,18 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Host;
 using Xunit;
 
-public class MenuJobsTests : TestBase
+public class MenuJobsTests : HostDriver
 {
-	private readonly GameHost _host = new GameHost();
-
-	private string Run(params string[] commands)
-	{
-		string screen = null;
-		foreach (var command in commands) screen = _host.Run(command);
-		return screen;
-	}
-
 	private static string Scene(string screen) => screen.Split('\n')[0];
-
-	// Selects the Country tile, then taps it again to play.
-	private string OpenCountry() => Run("call LevelsSceneController.SetSelectedLevel Country", "call LevelsSceneController.SetSelectedLevel Country");
 
 	// Puts the answer's letters, a wrong one in each of the first `wrong` slots, then takes the first
 	// slot's letter out and puts it back.
 	private void PutAnswer(string answer, int wrong)
 	{
-		var screen = _host.Screen();
-		var pool = Regex.Matches(screen, @"_randomLetter\d\(Clone\) \[(\d+)\]\n\s+_text ""(.)""").Select(m => (n: m.Groups[1].Value, c: m.Groups[2].Value[0])).ToList();
+		var screen = _screen;
+		var pool = Letters(screen).Select(m => (n: m.Groups[1].Value, c: m.Groups[2].Value[0])).ToList();
 		var picks = new string[answer.Length];
 		for (int i = answer.Length - 1; i >= 0; i--)
 		{
@@ -33,25 +20,33 @@ public class MenuJobsTests : TestBase
 			pool.Remove(pick);
 			picks[i] = pick.n;
 		}
-		foreach (var n in picks) _host.Run("tap " + n);
+		foreach (var n in picks) Run("tap " + n);
 		var slot = Regex.Match(screen, @"_answerLetter\(Clone\) \[(\d+)\]").Groups[1].Value;
 		Assert.Matches(@"_answerLetter\(Clone\) \[" + slot + @"\]\n\s+_underscore", Run("tap " + slot));
 		Assert.Matches(@"_answerLetter\(Clone\) \[" + slot + @"\]\n\s+_text", Run("tap " + picks[0]));
 	}
 
-	[Theory]
-	[InlineData(0, "ResultScreenWin", "2")]
-	[InlineData(2, "ResultScreenDraw", "2")]
-	[InlineData(3, "ResultScreenLoose", "1")]
-	public void ThemeQuestionEndsByWrongLetters(int wrong, string result, string next)
+	// Presses back until the scene changes; returns the new scene.
+	private string Back()
 	{
-		_host.Start(DataPath);
-		Run("call CommonScene.OpenLevelsScene");
-		Assert.Contains("_levelNumber \"1\"", OpenCountry());
-		Run("back", "back"); // the help, then the inventory
+		var scene = Scene(_screen);
+		for (int i = 0; i < 5 && Scene(_screen) == scene; i++) Run("back");
+		return Scene(_screen);
+	}
+
+	[Theory]
+	[InlineData(0, "ResultScreenWin", "2", "33%")]
+	[InlineData(2, "ResultScreenDraw", "2", "33%")]
+	[InlineData(3, "ResultScreenLoose", "1", "0%")]
+	public void ThemeQuestionEndsByWrongLetters(int wrong, string result, string next, string progress)
+	{
+		Assert.Contains("_levelNumber \"1\"", Theme());
+		Run("back"); // the inventory
 		PutAnswer("FRANCE", wrong);
 		Assert.Equal(result, Scene(Run("call ThemeGameSceneControlled.CheckAnswerAndOpenResultMenu", "wait 3")));
-		Run("call CommonScene.OpenLevelsScene");
+		// The result scene's back action: the level menu, its tile showing the progress.
+		Assert.Equal("LevelMenu", Back());
+		Assert.Contains("Country [3]\n    text_progress \"" + progress + "\"", _screen);
 		Assert.Contains("_levelNumber \"" + next + "\"", OpenCountry());
 		Assert.Empty(_host.Errors);
 	}
@@ -60,7 +55,7 @@ public class MenuJobsTests : TestBase
 	public void MainMenuShowsProgressAndHelpOnce()
 	{
 		ExpHelper.AddExp(3500);
-		var screen = _host.Start(DataPath);
+		var screen = Start();
 		Assert.Contains("_levelText \"Level 1\"", screen);
 		Assert.Contains("_currentExpText \"3500\"", screen);
 		Assert.Contains("_nextLevelExpText \"/6000\"", screen);
@@ -70,7 +65,7 @@ public class MenuJobsTests : TestBase
 		Assert.Contains("mainMenuScreenHelp(Clone)", screen);
 
 		Environment.SetEnvironmentVariable("LANG", "ru_RU.UTF-8");
-		screen = _host.Start(DataPath);
+		screen = Start();
 		Assert.Contains("_vkButton [", screen);
 		Assert.DoesNotContain("_fbButton", screen);
 		Assert.DoesNotContain("mainMenuScreenHelp", screen);
@@ -80,7 +75,7 @@ public class MenuJobsTests : TestBase
 	[Fact]
 	public void LevelMenuStartsTheSelectedTheme()
 	{
-		_host.Start(DataPath);
+		Start();
 		Run("call CommonScene.OpenLevelsScene");
 		Assert.Contains("text \"Choose a theme first\"", Run("call LevelsSceneController.PlaySelectedLevel"));
 		var screen = Run("call LevelsSceneController.SetSelectedLevel Country");
@@ -90,12 +85,9 @@ public class MenuJobsTests : TestBase
 		Assert.Equal("GameScreenTheme", Scene(screen));
 		Assert.Contains("questionType <CountrySprite>", screen);
 		Assert.Contains("_levelNumber \"1\"", screen);
-		Run("back", "back");
-		PutAnswer("FRANCE", 0);
-		Run("call ThemeGameSceneControlled.CheckAnswerAndOpenResultMenu", "wait 3", "call CommonScene.OpenLevelsScene");
-		Assert.Contains("Country [3]\n    text_progress \"33%\"", _host.Screen());
+		// The tile's progress after a solved question: ThemeQuestionEndsByWrongLetters.
 
-		Assert.Equal("GameScreenTheme", Scene(Run("call LevelsSceneController.PlayRandomLevel", "wait 5")));
+		Assert.Equal("GameScreenTheme", Scene(Run("call CommonScene.OpenLevelsScene", "call LevelsSceneController.PlayRandomLevel", "wait 5")));
 
 		PrefHashedValContainer.GetInt(QuestionType.Logic.GetPrefKey()).Value = 3;
 		Run("call CommonScene.OpenLevelsScene");
@@ -110,7 +102,7 @@ public class MenuJobsTests : TestBase
 	public void ExamEntryCostsFiftyCoins()
 	{
 		MoneyHelper.AddMoney(49);
-		_host.Start(DataPath);
+		Start();
 		Run("call CommonScene.OpenLevelsScene");
 		var screen = Run("call LevelsSceneController.SetSelectedLevel Exam", "call LevelsSceneController.SetSelectedLevel Exam");
 		Assert.Contains("text \"You need 50 coins to take the exam\"", screen);
@@ -125,18 +117,10 @@ public class MenuJobsTests : TestBase
 		Assert.Empty(_host.Errors);
 	}
 
-	// Presses back until the scene changes; returns the new scene.
-	private string Back()
-	{
-		var scene = Scene(_host.Screen());
-		for (int i = 0; i < 5 && Scene(_host.Screen()) == scene; i++) Run("back");
-		return Scene(_host.Screen());
-	}
-
 	[Fact]
 	public void BackClosesHelpThenDialogThenLeavesTheScene()
 	{
-		_host.Start(DataPath);
+		Start();
 		var screen = Run("call CommonScene.OpenSettings", "back");
 		Assert.DoesNotContain("mainMenuScreenHelp", screen);
 		Assert.Contains("settings(Clone)", screen);
@@ -151,14 +135,7 @@ public class MenuJobsTests : TestBase
 		MoneyHelper.AddMoney(50);
 		Run("call LevelsSceneController.SetSelectedLevel Exam", "call LevelsSceneController.SetSelectedLevel Exam", "call TwoButtonsDialogController.OnPositiveClicked");
 		Assert.Equal("LevelMenu", Back());
-		foreach (var (answer, wrong, result) in new[] { ("FRANCE", 0, "ResultScreenWin"), ("JAPAN", 2, "ResultScreenDraw"), ("BRAZIL", 3, "ResultScreenLoose") })
-		{
-			OpenCountry();
-			Run("back");
-			PutAnswer(answer, wrong);
-			Assert.Equal(result, Scene(Run("call ThemeGameSceneControlled.CheckAnswerAndOpenResultMenu", "wait 3")));
-			Assert.Equal("LevelMenu", Back());
-		}
+		// The result scenes' back action: ThemeQuestionEndsByWrongLetters.
 		Assert.Equal("MainMenu", Back());
 		Run("back");
 		Assert.True(_host.Quit);

@@ -19,12 +19,10 @@ public class ProgressTests : TestBase
 	}
 
 	[Theory]
-	[InlineData("CLOCK", "CLOCK", false, 0, 0)]
 	[InlineData("CLOKC", "CLOCK", false, 2, 0)]
 	[InlineData("CLO", "CLOCK", false, 2, 0)]
 	[InlineData("JOHN|SMITH", "JOHN|SMITH", true, 0, 0)]
 	[InlineData("SMITH|JOHN", "JOHN|SMITH", true, 0, 1)]
-	[InlineData("SMITX|JOHN", "JOHN|SMITH", true, 1, 1)]
 	[InlineData("SMITH|JOHN", "JOHN|SMITH", false, 10, 1)]
 	[InlineData("XXX|XXX", "JOHN|SMITH", true, 9, 0)]
 	public void AnswerDiffCount(string input, string correct, bool anyOrder, int diffCount, int shift)

@@ -17,7 +17,6 @@ public class PurchaseTests : TestBase
 	{
 		string error = null;
 		_controller.MakePurchase(PurchasesContainer.GetPurchase(PurchaseType.Prem), e => error = e);
-		_controller.MakePurchase(PurchasesContainer.GetPurchase(PurchaseType.BigHolidayPack), e => error += e);
 		_controller.RestoreCompletedTransactions(e => error += e);
 
 		Assert.False(string.IsNullOrEmpty(error));

@@ -1,51 +1,29 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using Host;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class ResultJobsTests : TestBase
+public class ResultJobsTests : HostDriver
 {
-	private readonly GameHost _host = new GameHost();
-
-	private static MatchCollection Letters(string screen) => Regex.Matches(screen, @"_randomLetter\d\(Clone\) \[(\d+)\]\n\s+_text ""(.)""");
-
-	// Taps the random letters spelling the word, each letter once.
-	private string Put(string screen, string word)
-	{
-		foreach (char c in word)
-			screen = _host.Run("tap " + Letters(screen).First(m => m.Groups[2].Value == c.ToString()).Groups[1].Value);
-		return screen;
-	}
-
 	// Country's first question (FRANCE): open it, close help and inventory, put the letters, check.
 	private string Answer(string word)
 	{
-		_host.Start(DataPath);
-		_host.Run("call CommonScene.OpenLevelsScene");
-		_host.Run("call LevelsSceneController.SetSelectedLevel 3");
-		_host.Run("call LevelsSceneController.SetSelectedLevel 3");
-		_host.Run("back");
-		Put(_host.Run("back"), word);
-		return _host.Run("call ThemeGameSceneControlled.CheckAnswerAndOpenResultMenu");
-	}
-
-	private static void Wear(UpgradeType type, InventorySlotType slot)
-	{
-		UpgradesHelper.SetUpgradePurchased(UpgradesContainer.GetUpgrade(type), true);
-		InventoryHelper.SetActiveUpgrade(slot, UpgradesContainer.GetUpgrade(type));
+		Theme();
+		Run("back");
+		Put(word);
+		return Run("call ThemeGameSceneControlled.CheckAnswerAndOpenResultMenu");
 	}
 
 	[Fact]
 	public void WinCountsExpAndCoinsAndOpensTheNewLevel()
 	{
 		ExpHelper.AddExp(500);
-		Wear(UpgradeType.SantaHat, InventorySlotType.CommonSlot1); // +15% experience
+		Wear(InventorySlotType.CommonSlot1, UpgradeType.SantaHat); // +15% experience
 		var screen = Answer("FRANCE");
 		Assert.StartsWith("ResultScreenWin", screen);
 		Assert.Matches(@"_addedExpText ""\d+""\n\s+_bonusExpText ""\d+""", screen);
 		Assert.Contains("_moneyText \"0\"", screen); // the coins are still flying
-		screen = _host.Run("wait 3");
+		screen = Run("wait 3");
 		Assert.Contains("_currentExpText \"1190\"", screen); // 500 + 600 + 90
 		Assert.DoesNotContain("_addedExpText", screen);
 		Assert.Contains("_moneyText \"6\"", screen);
@@ -58,9 +36,7 @@ public class ResultJobsTests : TestBase
 		var listed = SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<UnlockedProductItem>())
 			.Where(i => i.Upgrade != null).Select(i => i.Upgrade.Type);
 		Assert.Equal(new[] { UpgradeType.AcademHat, UpgradeType.BlueGlasses }, listed);
-		_host.Run("back");
-		_host.Run("back");
-		Assert.Contains("_levelNumber \"2\"", _host.Run("call WinResultSceneController.Next"));
+		Assert.Contains("_levelNumber \"2\"", Run("back", "back", "call WinResultSceneController.Next"));
 		Assert.Empty(_host.Errors);
 	}
 
@@ -73,45 +49,24 @@ public class ResultJobsTests : TestBase
 		Assert.Equal("FRN/A/CE", typed);
 		Assert.Contains("_currentExpText \"0\"", screen);
 		Assert.Equal(0, ExpHelper.GetExp());
-		Assert.Contains("_levelNumber \"2\"", _host.Run("call DrawResultSceneController.Next"));
+		Assert.Contains("_levelNumber \"2\"", Run("call DrawResultSceneController.Next"));
 		Assert.Empty(_host.Errors);
 	}
 
+	// The exam's loss that the clover tattoo forgives: GameJobsTests.ExamRightWrongAndOutOfTime.
 	[Fact]
-	public void LooseTakesCoinsSkipsForAVideoAndContinuesTheExam()
+	public void LooseTakesCoinsAndSkipsForAVideo()
 	{
 		MoneyHelper.AddMoney(60);
-		Wear(UpgradeType.CloverTattoo, InventorySlotType.CloverTattooSlot);
 		var screen = Answer("ECNARF");
 		Assert.StartsWith("ResultScreenLoose", screen);
 		Assert.Contains("_moneyText \"57\"", screen); // half a coin per letter
 		Assert.Equal(57, MoneyHelper.GetMoney());
 		Assert.Contains("_buttonTextLine2 \"Try again\"", screen);
-		_host.Run("call LooseResultSceneController.SkipLevelForVideo");
-		screen = _host.Run("call TwoButtonsDialogController.OnPositiveClicked");
+		screen = Run("call LooseResultSceneController.SkipLevelForVideo", "call TwoButtonsDialogController.OnPositiveClicked");
 		Assert.Contains("_buttonTextLine2 \"Next question\"", screen);
 		Assert.Matches(@"_skipButton \[\d+ off\]\n\s+_skipText ""59:5\d""", screen);
-		Assert.Contains("_levelNumber \"2\"", _host.Run("call LooseResultSceneController.RestartOrExitOrContinue"));
-
-		// The exam with the clover tattoo: one wrong answer, then continue.
-		_host.Run("back");
-		_host.Run("call LevelsSceneController.SetSelectedLevel 1");
-		_host.Run("call LevelsSceneController.SetSelectedLevel 1");
-		_host.Run("call TwoButtonsDialogController.OnPositiveClicked");
-		screen = _host.Run("back");
-		// The answer is the question word the letters can spell; each word turned by one letter is wrong.
-		var letters = string.Concat(Letters(screen).Select(m => m.Groups[2].Value));
-		var answer = System.Enum.GetValues(typeof(QuestionType)).Cast<QuestionType>().SelectMany(QuestionsContainer.GetLevels)
-			.Select(q => TextHelper.GetText(q.Words).Split('|')).First(w => string.Concat(w).Length == Regex.Matches(screen, "_answerLetter").Count
-				&& string.Concat(w).All(c => string.Concat(w).Count(x => x == c) <= letters.Count(x => x == c)));
-		Put(screen, string.Concat(answer.Select(w => w.Substring(1) + w[0])));
-		screen = _host.Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
-		Assert.StartsWith("ResultScreenLoose", screen);
-		Assert.Matches(@"_txtNumber ""04:5\d""", screen);
-		Assert.Contains("_buttonTextLine2 \"Continue\"", screen);
-		screen = _host.Run("call LooseResultSceneController.RestartOrExitOrContinue");
-		Assert.StartsWith("GameScreenExam", screen);
-		Assert.Matches(@"_txtTimer ""04:5\d""", screen);
+		Assert.Contains("_levelNumber \"2\"", Run("call LooseResultSceneController.RestartOrExitOrContinue"));
 		Assert.Empty(_host.Errors);
 	}
 
@@ -119,24 +74,22 @@ public class ResultJobsTests : TestBase
 	public void MindShowsItsLevelMoodAndWornUpgrades()
 	{
 		ExpHelper.AddExp(114000); // level 5
-		UpgradesHelper.SetUpgradePurchased(UpgradesContainer.GetUpgrade(UpgradeType.AcademHat), true);
-		UpgradesHelper.SetUpgradePurchased(UpgradesContainer.GetUpgrade(UpgradeType.LikeTattoo), true);
+		UpgradesHelper.SetUpgradePurchased(Get(UpgradeType.AcademHat), true);
+		UpgradesHelper.SetUpgradePurchased(Get(UpgradeType.LikeTattoo), true);
 		AnimSequenceHelper.SetCurrentMoodType(AnimMoodType.Angry);
-		var screen = _host.Start(DataPath);
+		var screen = Start();
 		Assert.Contains("mind05(Clone) anim=Idle sad slots: Body-1=Body-5, ArmL1-1=ArmL1-5, ArmL2-1=ArmL2-5,", screen);
 		Assert.DoesNotContain("improvement_academic_hat", screen);
-		_host.Run("back");
-		_host.Run("call CommonScene.OpenInventory");
-		screen = _host.Run("back");
+		Run("back", "call CommonScene.OpenInventory", "back");
 		foreach (var title in new[] { "Academic hat", "Like tattoo" })
 		{
-			_host.Run("call InventoryDialogController.OnUpgradeItemClicked " + Regex.Match(screen, "\"" + title + "\"\n.*\n\\s+_btn \\[(\\d+)\\]").Groups[1].Value);
-			screen = _host.Run("wait 1");
+			Click("InventoryDialogController.OnUpgradeItemClicked", title);
+			Run("wait 1");
 		}
-		screen = _host.Run("back");
+		screen = Run("back");
 		Assert.Contains("ArmL2-1=ArmL2-5 Tattoed", screen);
 		Assert.Contains("improvement_academic_hat=", screen);
-		var seen = Enumerable.Range(0, 20).Select(_ => Regex.Match(_host.Run("wait 0.5"), @"mind05\(Clone\) anim=([^\n]+?) slots:.*Mouth  \(H\)=(Mouth \(.\))")).Select(m => m.Groups[1].Value + "/" + m.Groups[2].Value).Distinct().ToList();
+		var seen = Enumerable.Range(0, 20).Select(_ => Regex.Match(Run("wait 0.5"), @"mind05\(Clone\) anim=([^\n]+?) slots:.*Mouth  \(H\)=(Mouth \(.\))")).Select(m => m.Groups[1].Value + "/" + m.Groups[2].Value).Distinct().ToList();
 		Assert.Contains("Idle sad/Mouth (A)", seen);
 		Assert.All(seen, s => Assert.EndsWith("/Mouth (A)", s));
 		Assert.Contains(seen, s => s.StartsWith("Scratch/") || s.StartsWith("Muscle/"));

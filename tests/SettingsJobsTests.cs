@@ -2,21 +2,17 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Host;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-public class SettingsJobsTests : TestBase
+public class SettingsJobsTests : HostDriver
 {
-	private readonly GameHost _host = new GameHost();
-
 	// The main menu with its first-time help closed, then the settings dialog.
 	private string OpenSettings()
 	{
-		_host.Start(DataPath);
-		_host.Run("back");
-		return _host.Run("call CommonScene.OpenSettings");
+		Start();
+		return Run("back", "call CommonScene.OpenSettings");
 	}
 
 	private static int Count(string screen, string text) => Regex.Matches(screen, Regex.Escape(text)).Count;
@@ -28,14 +24,11 @@ public class SettingsJobsTests : TestBase
 		var music = MusicPlayer.Instance.GetComponent<AudioSource>();
 		Assert.True(music.isPlaying);
 		Assert.Equal(2, NPBinding.NotificationService.ScheduledNotifications.Count);
-		_host.Run("tap _soundBtn");
-		_host.Run("tap _musicBtn");
-		Assert.Equal(3, Count(_host.Run("tap _notificationBtn"), "_image <_uncheckedSprite>"));
+		Assert.Equal(3, Count(Run("tap _soundBtn", "tap _musicBtn", "tap _notificationBtn"), "_image <_uncheckedSprite>"));
 		Assert.False(music.isPlaying);
 		Assert.Empty(NPBinding.NotificationService.ScheduledNotifications);
 
-		_host.Run("back");
-		var screen = _host.Run("call CommonScene.OpenSettings");
+		var screen = Run("back", "call CommonScene.OpenSettings");
 		Assert.Equal(3, Count(screen, "_image <_uncheckedSprite>"));
 		Assert.Contains("_versionText \"v" + Application.version + "\"", screen);
 		Assert.False(PrefsHelper.GetBool(SoundPlayer.PrefName, true) || PrefsHelper.GetBool(MusicPlayer.PrefName, true) || PrefsHelper.GetBool(NotificationHelper.PrefName, true));
@@ -48,7 +41,7 @@ public class SettingsJobsTests : TestBase
 	public void LanguageSwitchesEveryText()
 	{
 		OpenSettings();
-		var screen = _host.Run("call LanguageSwitcher.ChangeLanguage");
+		var screen = Run("call LanguageSwitcher.ChangeLanguage");
 		Assert.Contains("_levelText \"Уровень 0\"", screen);
 		Assert.Contains("_currentLanguageText \"RU\"", screen);
 		Assert.Equal("ru", PrefsHelper.GetString(LocaleHelper.PrefLocale, ""));
@@ -56,7 +49,7 @@ public class SettingsJobsTests : TestBase
 		var latin = Regex.Matches(screen, "\"([^\"]*)\"").Select(m => m.Groups[1].Value).Where(t => Regex.IsMatch(t, "[A-Za-z]"));
 		Assert.Equal(new[] { "EN", "RU", "v" + Application.version }, latin.OrderBy(t => t));
 
-		screen = _host.Run("call LanguageSwitcher.ChangeLanguage");
+		screen = Run("call LanguageSwitcher.ChangeLanguage");
 		Assert.Contains("_levelText \"Level 0\"", screen);
 		Assert.Contains("_currentLanguageText \"EN\"", screen);
 		Assert.Empty(_host.Errors);
@@ -68,12 +61,12 @@ public class SettingsJobsTests : TestBase
 		ExpHelper.AddExp(1500);
 		MoneyHelper.AddMoney(200);
 		OpenSettings();
-		Assert.Contains("\"Could not load the progress\"", _host.Run("call SettingsDialogController.LoadGame"));
-		Assert.Contains("\"Progress saved\"", _host.Run("call SettingsDialogController.SaveGame"));
+		Assert.Contains("\"Could not load the progress\"", Run("call SettingsDialogController.LoadGame"));
+		Assert.Contains("\"Progress saved\"", Run("call SettingsDialogController.SaveGame"));
 
-		_host.Run("call SettingsDialogController.ResetProgress");
-		Assert.Contains("_levelText \"Level 0\"", _host.Run("call TwoButtonsDialogController.OnPositiveClicked"));
-		var screen = _host.Run("call SettingsDialogController.LoadGame");
+		Run("call SettingsDialogController.ResetProgress");
+		Assert.Contains("_levelText \"Level 0\"", Run("call TwoButtonsDialogController.OnPositiveClicked"));
+		var screen = Run("call SettingsDialogController.LoadGame");
 		Assert.Contains("\"Progress loaded\"", screen);
 		Assert.Contains("_levelText \"Level 1\"", screen);
 		Assert.Contains("_currentExpText \"1500\"", screen);
@@ -87,20 +80,18 @@ public class SettingsJobsTests : TestBase
 		ExpHelper.AddExp(1500);
 		MoneyHelper.AddMoney(300);
 		HintHelper.SetHintsCount(HintType.FirstAndLast, 5);
-		var hat = UpgradesContainer.GetUpgrade(UpgradeType.AcademHat);
-		UpgradesHelper.SetUpgradePurchased(hat, true);
-		InventoryHelper.SetActiveUpgrade(InventorySlotType.CommonSlot1, hat);
+		Wear(InventorySlotType.CommonSlot1, UpgradeType.AcademHat);
 		OpenSettings();
 
-		Assert.Contains("_txtTitle \"Reset progress\"", _host.Run("call SettingsDialogController.ResetProgress"));
-		var screen = _host.Run("call TwoButtonsDialogController.OnPositiveClicked");
+		Assert.Contains("_txtTitle \"Reset progress\"", Run("call SettingsDialogController.ResetProgress"));
+		var screen = Run("call TwoButtonsDialogController.OnPositiveClicked");
 		Assert.Contains("\"Progress reset\"", screen);
 		Assert.DoesNotContain("twoButton", screen);
 		Assert.Contains("_currentExpText \"0\"", screen);
 		Assert.Equal(0, ExpHelper.GetExp());
 		Assert.Equal(0, MoneyHelper.GetMoney());
 		Assert.Equal(0, HintHelper.GetHintsCount(HintType.FirstAndLast));
-		Assert.False(UpgradesHelper.IsPurchased(hat));
+		Assert.False(UpgradesHelper.IsPurchased(Get(UpgradeType.AcademHat)));
 		Assert.Empty(InventoryHelper.GetActiveUpgrades());
 		Assert.Empty(_host.Errors);
 	}
@@ -109,7 +100,7 @@ public class SettingsJobsTests : TestBase
 	public void RestorePurchasesCompletes()
 	{
 		OpenSettings();
-		Assert.Contains("\"Purchases restored\"", _host.Run("call SettingsDialogController.RestorePurchases"));
+		Assert.Contains("\"Purchases restored\"", Run("call SettingsDialogController.RestorePurchases"));
 		Assert.False(VipPremHelper.IsPremActive());
 		Assert.Empty(_host.Errors);
 	}
@@ -122,14 +113,13 @@ public class SettingsJobsTests : TestBase
 		Console.SetOut(output);
 		try
 		{
-			_host.Start(DataPath);
-			_host.Run("back");
-			Assert.Contains("rate(Clone)", _host.Run("call CommonScene.OpenRateDialog"));
-			Assert.DoesNotContain("rate(Clone)", _host.Run("call RateDialogController.Rate"));
+			Start();
+			Assert.Contains("rate(Clone)", Run("back", "call CommonScene.OpenRateDialog"));
+			Assert.DoesNotContain("rate(Clone)", Run("call RateDialogController.Rate"));
 			Assert.Contains("open url: market://details?id=com.example.mindmega", output.ToString());
-			Assert.DoesNotContain("rate(Clone)", _host.Run("call CommonScene.OpenRateDialog"));
+			Assert.DoesNotContain("rate(Clone)", Run("call CommonScene.OpenRateDialog"));
 
-			_host.Run("call CommonScene.OpenSocialPage");
+			Run("call CommonScene.OpenSocialPage");
 			Assert.Contains("open url: https://www.facebook.com/groups/example_studio/", output.ToString());
 		}
 		finally { Console.SetOut(stdout); }
@@ -146,11 +136,11 @@ public class SettingsJobsTests : TestBase
 		var reminders = NPBinding.NotificationService.ScheduledNotifications;
 		Assert.Empty(reminders);
 
-		_host.Run("tap _notificationBtn");
+		Run("tap _notificationBtn");
 		Assert.Equal(new[] { 1, 7 }, reminders.Select(n => (int)Math.Round((n.FireDate - DateTime.Now).TotalDays)));
 		Assert.Equal(new[] { eNotificationRepeatInterval.MONTH, eNotificationRepeatInterval.NONE }, reminders.Select(n => n.RepeatInterval));
 		Assert.All(reminders, n => Assert.Equal("Come back and guess a few more pictures!", n.AlertBody));
-		_host.Run("tap _notificationBtn");
+		Run("tap _notificationBtn");
 		Assert.Empty(reminders);
 		Assert.Empty(_host.Errors);
 	}
@@ -160,9 +150,8 @@ public class SettingsJobsTests : TestBase
 	{
 		// A worn free hat stored without the game's hash.
 		PlayerPrefs.SetString("slot_type_CommonSlot1", "SantaHat");
-		Assert.DoesNotContain("improvement_hat_santa", _host.Start(DataPath));
-		_host.Run("back");
-		Assert.Contains("_txtUpgradesDescription \"No active effects\"", _host.Run("call CommonScene.OpenInventory"));
+		Assert.DoesNotContain("improvement_hat_santa", Start());
+		Assert.Contains("_txtUpgradesDescription \"No active effects\"", Run("back", "call CommonScene.OpenInventory"));
 		Assert.Equal("", PrefHashedValContainer.GetString("slot_type_CommonSlot1").Value);
 		Assert.Empty(_host.Errors);
 	}

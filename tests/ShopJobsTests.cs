@@ -3,25 +3,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Issue 7, jobs 12-15: the upgrade shop, the premium shop, the inventory and the wheel, played through the host.
-public class ShopJobsTests : TestBase
+public class ShopJobsTests : HostDriver
 {
-	private readonly Host.GameHost _host = new Host.GameHost();
-	private string _screen;
-
-	private string Run(params string[] commands)
-	{
-		foreach (var command in commands) _screen = _host.Run(command);
-		return _screen;
-	}
-
-	// The row titled so on the last screen: group 1 its button's tap number, 2 " off" when locked, 3 the next text.
-	private Match Row(string title) =>
-		Regex.Match(_screen, "\"" + Regex.Escape(title) + "\"[^\\[]*\\[(\\d+)( off)?\\][^\"]*\"([^\"]*)\"");
-
-	private string Click(string handler, string title) => Run("call " + handler + " " + Row(title).Groups[1].Value);
-
-	private static Upgrade Get(UpgradeType type) => UpgradesContainer.GetUpgrade(type);
-
 	private static int Hints() => HintHelper.GetHintsCount(HintType.RandomLetter) + HintHelper.GetHintsCount(HintType.FirstAndLast) + HintHelper.GetHintsCount(HintType.RemoveRedundant);
 
 	[Fact]
@@ -29,7 +12,7 @@ public class ShopJobsTests : TestBase
 	{
 		ExpHelper.AddExp(1000); // level 1 unlocks the academic hat (10) and the blue glasses (20)
 		MoneyHelper.AddMoney(25);
-		_host.Start(DataPath);
+		Start();
 		Run("back", "call CommonScene.OpenGameShop");
 
 		Click("UpgradesShopDialogController.OnItemClicked", "Academic hat");
@@ -54,7 +37,7 @@ public class ShopJobsTests : TestBase
 	[Fact]
 	public void PremiumShop()
 	{
-		_host.Start(DataPath);
+		Start();
 		Run("back", "call CommonScene.OpenPremShop");
 
 		Assert.Contains("\"Purchase failed: ", Click("PurchaseShopDialogController.OnItemClicked", "Premium"));
@@ -76,7 +59,7 @@ public class ShopJobsTests : TestBase
 		foreach (var type in new[] { UpgradeType.LensTier1, UpgradeType.LikeTattoo, UpgradeType.AcademHat })
 			UpgradesHelper.SetUpgradePurchased(Get(type), true);
 		HintHelper.AddHintsCount(HintType.RandomLetter, 2);
-		_host.Start(DataPath);
+		Start();
 		Run("back", "call CommonScene.OpenInventory", "back");
 		const string Wear = "InventoryDialogController.OnUpgradeItemClicked", Load = "InventoryDialogController.OnHintItemClicked";
 
@@ -116,7 +99,7 @@ public class ShopJobsTests : TestBase
 	public void Wheel()
 	{
 		MoneyHelper.AddMoney(100);
-		_host.Start(DataPath);
+		Start();
 		Run("back", "call CommonScene.OpenWheelDialog", "call WheelDialogController.TryTurnWheel", "wait 12");
 
 		// The prize shown is the one applied: coins won or lost, a hint pack, or else the gold lens or premium.

@@ -8,10 +8,8 @@ using Xunit;
 // Tests share the engine's and the game's static state.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// Each test starts on a fresh PlayerPrefs folder with no objects, an unpaid store and no ad,
-/// notification, messenger or scene data left from another test.
-/// </summary>
+// Each test starts on a fresh PlayerPrefs folder with no objects, an unpaid store and no ad,
+// notification, messenger or scene data left from another test.
 public abstract class TestBase : IDisposable
 {
 	protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -30,6 +28,15 @@ public abstract class TestBase : IDisposable
 		NPBinding.NotificationService.RegisterNotificationTypes(NotificationType.None);
 		SceneChangeDataHelper.OnSceneDataRead();
 		TextHelper.OnLanguageChanged(LocaleHelper.GetCurrentLocale());
+	}
+
+	protected static Upgrade Get(UpgradeType type) => UpgradesContainer.GetUpgrade(type);
+
+	// Bought and worn in the slot.
+	protected static void Wear(InventorySlotType slot, UpgradeType type)
+	{
+		UpgradesHelper.SetUpgradePurchased(Get(type), true);
+		InventoryHelper.SetActiveUpgrade(slot, Get(type));
 	}
 
 	public virtual void Dispose()
