@@ -31,14 +31,22 @@ namespace UnityEngine
             return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).Select(LoadFile).ToArray();
         }
 
-        // WAV files load as AudioClip, anything else as TextAsset; each file once.
+        // WAV files load as AudioClip, PNG and JPEG images as Sprite, anything else as TextAsset; each file once.
         private static Object LoadFile(string file)
         {
             if (Cache.TryGetValue(file, out Object cached)) return cached;
             byte[] bytes = File.ReadAllBytes(file);
-            Object asset = Path.GetExtension(file) == ".wav" ? new AudioClip(bytes) : new TextAsset(bytes);
+            string ext = Path.GetExtension(file);
+            Object asset = ext == ".wav" ? new AudioClip(bytes) : ext == ".png" || ext == ".jpg" ? LoadSprite(bytes) : new TextAsset(bytes);
             asset.name = Path.GetFileNameWithoutExtension(file);
             return Cache[file] = asset;
+        }
+
+        private static Sprite LoadSprite(byte[] bytes)
+        {
+            var texture = new Texture2D(2, 2);
+            texture.LoadImage(bytes);
+            return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
     }
 }
