@@ -28,11 +28,13 @@ public class SettingsJobsTests : HostDriver
 		Assert.False(music.isPlaying);
 		Assert.Empty(NPBinding.NotificationService.ScheduledNotifications);
 
-		var screen = Run("back", "call CommonScene.OpenSettings");
+		// Reopened after a restart of the game, its help already shown.
+		Start();
+		var screen = Run("call CommonScene.OpenSettings");
 		Assert.Equal(3, Count(screen, "_image <_uncheckedSprite>"));
 		Assert.Contains("_versionText \"v" + Application.version + "\"", screen);
 		Assert.False(PrefsHelper.GetBool(SoundPlayer.PrefName, true) || PrefsHelper.GetBool(MusicPlayer.PrefName, true) || PrefsHelper.GetBool(NotificationHelper.PrefName, true));
-		Assert.False(music.isPlaying);
+		Assert.False(MusicPlayer.Instance.GetComponent<AudioSource>().isPlaying);
 		Assert.Empty(NPBinding.NotificationService.ScheduledNotifications);
 		Assert.Empty(_host.Errors);
 	}
