@@ -102,7 +102,8 @@ public class ShopJobsTests : HostDriver
 		Start();
 		Run("back", "call CommonScene.OpenWheelDialog", "call WheelDialogController.TryTurnWheel", "wait 12");
 
-		// The prize shown is the one applied: coins won or lost, a hint pack, or else the gold lens or premium.
+		// The prize shown is the one applied: coins won or lost, a hint pack, or else the gold lens or premium (at
+		// level 0 every unlocked upgrade is free, so owned, and no better upgrade is offered).
 		var prize = Regex.Match(_screen, "_prizeDescriptionText \"([^\"]+)\"").Groups[1].Value;
 		int n = Regex.Matches(prize, "\\d+").Sum(m => int.Parse(m.Value));
 		if (prize.EndsWith("coins!")) Assert.Equal(100 + n, MoneyHelper.GetMoney());
