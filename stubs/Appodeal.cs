@@ -54,13 +54,6 @@ namespace AppodealAds.Unity.Api
             LoadRewardedVideo();
         }
 
-        // For tests: back to before initialize, with no listener.
-        public static void Reset()
-        {
-            _listener = null;
-            _rewardedVideoLoaded = false;
-        }
-
         private static void LoadRewardedVideo()
         {
             _rewardedVideoLoaded = true;

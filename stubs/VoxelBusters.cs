@@ -19,7 +19,6 @@ namespace VoxelBusters.NativePlugins
     [Flags]
     public enum NotificationType
     {
-        None = 0,
         Badge = 1,
         Sound = 2,
         Alert = 4

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using AppodealAds.Unity.Api;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
@@ -8,7 +7,7 @@ using Xunit;
 // Tests share the engine's and the game's static state.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts on a fresh PlayerPrefs folder with no objects, an unpaid store and no ad,
+// Each test starts on a fresh PlayerPrefs folder with no objects, an unpaid store and no
 // notification, messenger or scene data left from another test.
 public abstract class TestBase : IDisposable
 {
@@ -22,10 +21,8 @@ public abstract class TestBase : IDisposable
 		Application.QuitRequested = false;
 		PlayerLoop.Reset();
 		Billing.PaysForTests = false;
-		Appodeal.Reset();
 		Messenger.Cleanup();
 		NPBinding.NotificationService.CancelAllLocalNotification();
-		NPBinding.NotificationService.RegisterNotificationTypes(NotificationType.None);
 		SceneChangeDataHelper.OnSceneDataRead();
 		TextHelper.OnLanguageChanged(LocaleHelper.GetCurrentLocale());
 	}
