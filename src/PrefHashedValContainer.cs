@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// One hashed value per pref name, cached. Each value is stored in PlayerPrefs with its hash under
 /// the name plus "_hash", so a value changed outside the game fails its check; the names of all
-/// values stored are kept in a pref of their own, for Reset and for the save.
+/// values stored are kept in a pref of their own, for Reset and for the save. A stored value that
+/// fails its check when first read is set back to its default and stored so.
 /// </summary>
 public static class PrefHashedValContainer
 {
@@ -28,6 +29,14 @@ public static class PrefHashedValContainer
 		{
 			val = new PrefHashedInt(PlayerPrefs.GetInt(prefName, 0), PlayerPrefs.GetString(prefName + HashSuffix, string.Empty), "0", prefName, OnIntChanged);
 			_ints.Add(prefName, val);
+			try
+			{
+				val.Value.ToString();
+			}
+			catch (SystemException)
+			{
+				val.Value = val.GetDefaultVal();
+			}
 		}
 
 		return val;
@@ -41,6 +50,14 @@ public static class PrefHashedValContainer
 		{
 			val = new PrefHashedString(PlayerPrefs.GetString(prefName, string.Empty), PlayerPrefs.GetString(prefName + HashSuffix, string.Empty), string.Empty, prefName, OnStringChanged);
 			_strings.Add(prefName, val);
+			try
+			{
+				val.Value.ToString();
+			}
+			catch (SystemException)
+			{
+				val.Value = string.Empty;
+			}
 		}
 
 		return val;

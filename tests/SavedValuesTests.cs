@@ -6,13 +6,13 @@ using Xunit;
 public class SavedValuesTests : TestBase
 {
 	[Fact]
-	public void ValueWithWrongHashThrowsAndReadsBackAsDefault()
+	public void ValueWithWrongHashReadsAsDefaultAndIsStoredSo()
 	{
 		PlayerPrefs.SetInt("exp", 500);
 		PlayerPrefs.SetString("exp_hash", "0123456789abcdef0123456789abcdef");
 
-		Assert.Throws<SystemException>(() => ExpHelper.GetExp());
 		Assert.Equal(0, ExpHelper.GetExp());
+		Assert.Equal(0, PlayerPrefs.GetInt("exp", -1));
 	}
 
 	[Fact]
@@ -23,7 +23,7 @@ public class SavedValuesTests : TestBase
 		PlayerPrefs.SetString("hints_FirstAndLast_hash", PlayerPrefs.GetString("hints_RandomLetter_hash"));
 
 		Assert.Equal(7, HintHelper.GetHintsCount(HintType.RandomLetter));
-		Assert.Throws<SystemException>(() => HintHelper.GetHintsCount(HintType.FirstAndLast));
+		Assert.Equal(0, HintHelper.GetHintsCount(HintType.FirstAndLast));
 	}
 
 	[Fact]

@@ -152,9 +152,24 @@ public class SettingsJobsTests : HostDriver
 	{
 		// A worn free hat stored without the game's hash.
 		PlayerPrefs.SetString("slot_type_CommonSlot1", "SantaHat");
+		ExpHelper.AddExp(300);
+		PrefHashedValContainer.GetInt(QuestionType.Logic.GetPrefKey()).Value = 1;
 		Assert.DoesNotContain("improvement_hat_santa", Start());
+		Assert.Contains("_currentExpText \"300\"", _screen);
 		Assert.Contains("_txtUpgradesDescription \"No active effects\"", Run("back", "call CommonScene.OpenInventory"));
 		Assert.Equal("", PrefHashedValContainer.GetString("slot_type_CommonSlot1").Value);
+
+		// The exp changed in the data file between two starts, its hash left; the game rereads the file.
+		var restarted = Directory.CreateDirectory(Path.Combine(DataPath, "restarted")).FullName;
+		var prefs = File.ReadAllText(Path.Combine(DataPath, "playerprefs.json"));
+		Assert.Contains("\"exp\":\"i:300\"", prefs);
+		File.WriteAllText(Path.Combine(restarted, "playerprefs.json"), prefs.Replace("\"exp\":\"i:300\"", "\"exp\":\"i:900\""));
+		var screen = _host.Start(restarted);
+		Assert.Contains("_levelText \"Level 0\"", screen);
+		Assert.Contains("_currentExpText \"0\"", screen);
+		// Stored back at once, so the next start reads the default.
+		Assert.Contains("\"exp\":\"i:0\"", File.ReadAllText(Path.Combine(restarted, "playerprefs.json")));
+		Assert.Contains("Logic [2]\n    text_progress \"33%\"", Run("call CommonScene.OpenLevelsScene"));
 		Assert.Empty(_host.Errors);
 	}
 }
