@@ -1,5 +1,5 @@
 // Stand-in for the VoxelBusters native plugins (namespace VoxelBusters.NativePlugins, NPBinding in the global namespace):
-// local notifications kept in a list, sharing printed to standard output, and the UI helper.
+// local notifications kept in a list, notifications and sharing printed to standard output, and the UI helper.
 using System;
 using System.Collections.Generic;
 using VoxelBusters.NativePlugins;
@@ -76,9 +76,18 @@ namespace VoxelBusters.NativePlugins
         {
         }
 
-        public void ScheduleLocalNotification(CrossPlatformNotification notification) => ScheduledNotifications.Add(notification);
+        // Each is printed to standard output, as sharing is.
+        public void ScheduleLocalNotification(CrossPlatformNotification notification)
+        {
+            ScheduledNotifications.Add(notification);
+            Console.WriteLine("notification: " + notification.FireDate.ToString("yyyy-MM-dd HH:mm") + " " + notification.AlertBody);
+        }
 
-        public void CancelAllLocalNotification() => ScheduledNotifications.Clear();
+        public void CancelAllLocalNotification()
+        {
+            ScheduledNotifications.Clear();
+            Console.WriteLine("notifications cancelled");
+        }
     }
 
     public class ShareSheet
