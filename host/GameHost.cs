@@ -71,7 +71,13 @@ namespace Host
 
         private string Finish(int frames)
         {
-            for (int i = 0; i < frames && !Quit; i++) PlayerLoop.RunFrame(1f / FramesPerSecond);
+            for (int i = 0; i < frames && !Quit; i++)
+            {
+                var scene = SceneManager.GetActiveScene().GetRootGameObjects().FirstOrDefault();
+                PlayerLoop.RunFrame(1f / FramesPerSecond);
+                // A scene loaded at the end of the last frame is drawn after its own first frame, as Unity draws it.
+                if (i == frames - 1 && SceneManager.GetActiveScene().GetRootGameObjects().FirstOrDefault() != scene) frames++;
+            }
             Errors.AddRange(PlayerLoop.Errors.Select(e => e.ToString()));
             PlayerLoop.Errors.Clear();
             return Screen();
@@ -191,7 +197,20 @@ namespace Host
             var m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
                         .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1))
                     ?? throw new ArgumentException("no method " + words[0] + (arg == null ? "()" : "(arg)"));
+            if (WiredButtonOff(target, method)) return;
             m.Invoke(target, arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) });
+        }
+
+        // A button of the target's fields whose onClick the layout wired to the method, when it is
+        // inactive or not interactable: a tap on it would do nothing, so the call does nothing.
+        private static bool WiredButtonOff(Component target, string method)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.GetValue(target) is Button b && b != null && Enumerable.Range(0, b.onClick.GetPersistentEventCount())
+                            .Any(i => b.onClick.GetPersistentTarget(i) == target && b.onClick.GetPersistentMethodName(i) == method))
+                        return !b.gameObject.activeInHierarchy || !b.interactable;
+            return false;
         }
 
         private object Convert(string arg, Type type)

@@ -29,6 +29,12 @@ namespace UnityEngine.Events
             _persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
+        public int GetPersistentEventCount() => _persistentCalls.Count;
+
+        public Object GetPersistentTarget(int index) => _persistentCalls[index].target;
+
+        public string GetPersistentMethodName(int index) => _persistentCalls[index].methodName;
+
         protected void InvokePersistent(params object[] args)
         {
             foreach (var call in _persistentCalls.ToArray())

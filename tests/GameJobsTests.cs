@@ -44,10 +44,13 @@ public class GameJobsTests : HostDriver
 	public void OpenTheWordForAVideo()
 	{
 		Theme();
-		Run("back", "back", "tap _randomLetter2(Clone)", "call ThemeGameSceneControlled.WatchVideoToOpenWord");
+		Run("back", "back", "tap _randomLetter2(Clone)", "tap _openWordButton");
 		var s = Run("call TwoButtonsDialogController.OnPositiveClicked");
 		Assert.Equal("FRANCE", Word(s));
 		Assert.Contains("_openWordButton [1 off]\n  _openWordText \"59:5", s);
+		// Locked for an hour: neither a tap nor its handler asks again.
+		Assert.DoesNotContain("twoButton", Run("tap _openWordButton"));
+		Assert.DoesNotContain("twoButton", Run("call ThemeGameSceneControlled.WatchVideoToOpenWord"));
 		Assert.InRange(DateTime.UtcNow - PrefsHelper.GetTime("open_word_time"), TimeSpan.Zero, TimeSpan.FromMinutes(1));
 		Assert.Empty(_host.Errors);
 	}

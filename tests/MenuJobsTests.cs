@@ -60,6 +60,8 @@ public class MenuJobsTests : HostDriver
 		Assert.Contains("_currentExpText \"3500\"", screen);
 		Assert.Contains("_nextLevelExpText \"/6000\"", screen);
 		Assert.Contains("_progressPercentText \"50%\"", screen);
+		Assert.Equal(10, Regex.Matches(screen, @"_progressItem(\(Clone\))? <_progressItem>").Count);
+		Assert.Equal(20, Regex.Matches(screen, @"_progressItemBack(\(Clone\))? <_progressItemBack>").Count);
 		Assert.Contains("_fbButton [", screen);
 		Assert.DoesNotContain("_vkButton", screen);
 		Assert.Contains("mainMenuScreenHelp(Clone)", screen);
@@ -87,7 +89,11 @@ public class MenuJobsTests : HostDriver
 		Assert.Contains("_levelNumber \"1\"", screen);
 		// The tile's progress after a solved question: ThemeQuestionEndsByWrongLetters.
 
-		Assert.Equal("GameScreenTheme", Scene(Run("call CommonScene.OpenLevelsScene", "call LevelsSceneController.PlayRandomLevel", "wait 5")));
+		// The roulette opens a game in one of these one-frame waits: the screen shows it after its first frame.
+		Run("call CommonScene.OpenLevelsScene", "call LevelsSceneController.PlayRandomLevel");
+		for (int i = 0; i < 150 && Scene(_screen) == "LevelMenu"; i++) Run("wait 0.03");
+		Assert.Equal("GameScreenTheme", Scene(_screen));
+		Assert.NotEmpty(Letters(_screen));
 
 		PrefHashedValContainer.GetInt(QuestionType.Logic.GetPrefKey()).Value = 3;
 		Run("call CommonScene.OpenLevelsScene");

@@ -63,9 +63,11 @@ public class ResultJobsTests : HostDriver
 		Assert.Contains("_moneyText \"57\"", screen); // half a coin per letter
 		Assert.Equal(57, MoneyHelper.GetMoney());
 		Assert.Contains("_buttonTextLine2 \"Try again\"", screen);
-		screen = Run("call LooseResultSceneController.SkipLevelForVideo", "call TwoButtonsDialogController.OnPositiveClicked");
+		screen = Run("tap _skipButton", "call TwoButtonsDialogController.OnPositiveClicked");
 		Assert.Contains("_buttonTextLine2 \"Next question\"", screen);
 		Assert.Matches(@"_skipButton \[\d+ off\]\n\s+_skipText ""59:5\d""", screen);
+		Assert.DoesNotContain("twoButton", Run("tap _skipButton"));
+		Assert.DoesNotContain("twoButton", Run("call LooseResultSceneController.SkipLevelForVideo"));
 		Assert.Contains("_levelNumber \"2\"", Run("call LooseResultSceneController.RestartOrExitOrContinue"));
 		Assert.Empty(_host.Errors);
 	}

@@ -20,17 +20,23 @@ public class SettingsJobsTests : HostDriver
 	[Fact]
 	public void SettingsTogglesAreKept()
 	{
-		Assert.Equal(3, Count(OpenSettings(), "_image <_checkedSprite>"));
+		var screen = OpenSettings();
+		Assert.Equal(3, Count(screen, "_image <_checkedSprite>"));
+		Assert.Equal(3, Count(screen, " on\""));
 		var music = MusicPlayer.Instance.GetComponent<AudioSource>();
 		Assert.True(music.isPlaying);
 		Assert.Equal(2, NPBinding.NotificationService.ScheduledNotifications.Count);
-		Assert.Equal(3, Count(Run("tap _soundBtn", "tap _musicBtn", "tap _notificationBtn"), "_image <_uncheckedSprite>"));
+		screen = Run("tap _soundBtn", "tap _musicBtn", "tap _notificationBtn");
+		Assert.Equal(3, Count(screen, "_image <_uncheckedSprite>"));
+		Assert.Contains("\"Sound off\"", screen);
+		Assert.Contains("\"Music off\"", screen);
+		Assert.Contains("\"Notifications off\"", screen);
 		Assert.False(music.isPlaying);
 		Assert.Empty(NPBinding.NotificationService.ScheduledNotifications);
 
 		// Reopened after a restart of the game, its help already shown.
 		Start();
-		var screen = Run("call CommonScene.OpenSettings");
+		screen = Run("call CommonScene.OpenSettings");
 		Assert.Equal(3, Count(screen, "_image <_uncheckedSprite>"));
 		Assert.Contains("_versionText \"v" + Application.version + "\"", screen);
 		Assert.False(PrefsHelper.GetBool(SoundPlayer.PrefName, true) || PrefsHelper.GetBool(MusicPlayer.PrefName, true) || PrefsHelper.GetBool(NotificationHelper.PrefName, true));
@@ -138,11 +144,20 @@ public class SettingsJobsTests : HostDriver
 		var reminders = NPBinding.NotificationService.ScheduledNotifications;
 		Assert.Empty(reminders);
 
-		Run("tap _notificationBtn");
+		TextWriter output = Console.Out, printed = new StringWriter();
+		Console.SetOut(printed);
+		try { Run("tap _notificationBtn"); }
+		finally { Console.SetOut(output); }
+		var day = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd ");
+		Assert.Contains("notification: " + day, printed.ToString());
+		Assert.Equal(2, Count(printed.ToString(), " Come back and guess a few more pictures!\n"));
 		Assert.Equal(new[] { 1, 7 }, reminders.Select(n => (int)Math.Round((n.FireDate - DateTime.Now).TotalDays)));
 		Assert.Equal(new[] { eNotificationRepeatInterval.MONTH, eNotificationRepeatInterval.NONE }, reminders.Select(n => n.RepeatInterval));
 		Assert.All(reminders, n => Assert.Equal("Come back and guess a few more pictures!", n.AlertBody));
-		Run("tap _notificationBtn");
+		Console.SetOut(printed = new StringWriter());
+		try { Run("tap _notificationBtn"); }
+		finally { Console.SetOut(output); }
+		Assert.Equal("notifications cancelled", printed.ToString().Split('\n').Single(l => l.StartsWith("notification")));
 		Assert.Empty(reminders);
 		Assert.Empty(_host.Errors);
 	}
