@@ -23,7 +23,7 @@ public static class WheelPrizeContainer
 
 			VipPremHelper.IsPremActive() || VipPremHelper.IsVipActive()
 				? new WheelPrize(PrizeType.HintPack5,			"ui/purchases/product_name_02",				string.Empty,													"WheelPrize_hint_pack_5",			0.1f)
-				: new WheelPrize(PrizeType.Prem,				"ui/purchases/product_name_14",				string.Empty,													"WheelPrize_gold_lens",				0.1f),
+				: new WheelPrize(PrizeType.Prem,				"ui/purchases/product_name_14",				string.Empty,													"WheelPrize_prem",					0.1f),
 
 			new WheelPrize(PrizeType.SmilePlus2,			"ui/wheel_prizes/smile_funny",				"+" + WheelHelper.GetMoneyPlusValue(PrizeType.SmilePlus2),		"WheelPrize_smile_plus_2",			11),
 			new WheelPrize(PrizeType.SmileMinus2,			"ui/wheel_prizes/smile_upset",				"-" + WheelHelper.GetMoneyMinusValue(PrizeType.SmileMinus2),	"WheelPrize_smile_minus_2",			11),

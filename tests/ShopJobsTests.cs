@@ -100,7 +100,9 @@ public class ShopJobsTests : HostDriver
 	{
 		MoneyHelper.AddMoney(100);
 		Start();
-		Run("back", "call CommonScene.OpenWheelDialog", "call WheelDialogController.TryTurnWheel", "wait 12");
+		// Each of the twelve sectors shows its picture.
+		Assert.Equal(12, Regex.Matches(Run("back", "call CommonScene.OpenWheelDialog"), @"_wheelItem\(Clone\)\n\s+_img <\w+>").Count);
+		Run("call WheelDialogController.TryTurnWheel", "wait 12");
 
 		// The prize shown is the one applied: coins won or lost, a hint pack, or else the gold lens or premium (at
 		// level 0 every unlocked upgrade is free, so owned, and no better upgrade is offered).
@@ -109,7 +111,7 @@ public class ShopJobsTests : HostDriver
 		if (prize.EndsWith("coins!")) Assert.Equal(100 + n, MoneyHelper.GetMoney());
 		else if (prize.Contains("lose")) Assert.Equal(100 - n, MoneyHelper.GetMoney());
 		else if (prize.StartsWith("Hint pack")) Assert.Equal(n, Hints());
-		else Assert.True(VipPremHelper.IsPremActive() || UpgradesHelper.IsPurchased(Get(UpgradeType.LensTier3)), prize);
+		else Assert.True(prize == "Premium is yours!" ? VipPremHelper.IsPremActive() : UpgradesHelper.IsPurchased(Get(UpgradeType.LensTier3)), prize);
 		Assert.False(WheelHelper.TurnEnabledForFree());
 
 		Run("call WheelDialogController.TryTurnWheel", "call TwoButtonsDialogController.OnPositiveClicked", "wait 12");
