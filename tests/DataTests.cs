@@ -46,6 +46,22 @@ public class DataTests : TestBase
 		Assert.Empty(ru.Except(en));
 	}
 
+	[Fact]
+	public void EveryCataloguePictureLoads()
+	{
+		var names = UpgradesContainer.GetUpgrades().Select(u => "ui/upgrades/" + u.SpriteName)
+			.Concat(HintContainer.GetHints().Select(h => "ui/hints/" + h.SpriteName))
+			.Concat(PurchasesContainer.GetPurchases().Select(p => "ui/purchases/" + p.SpriteName))
+			.Concat(WheelPrizeContainer.GetPrizeDatas().Select(p => p.SpriteName)).ToList();
+		// The wheel's other prizes: the gold lens bought, Premium on.
+		UpgradesHelper.SetUpgradePurchased(Get(UpgradeType.LensTier3), true);
+		VipPremHelper.SetPremActive(true);
+		names.AddRange(WheelPrizeContainer.GetPrizeDatas().Select(p => p.SpriteName));
+		names.Add("ui/result_smiles/smile_funny");
+
+		Assert.All(names.Distinct(), n => Assert.Equal(n.Split('/').Last(), Resources.Load<Sprite>(n)?.name));
+	}
+
 	// As the game scene shows it: the picture is decoded from its JPEG bytes.
 	private static void AssertPicture(Question question)
 	{

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ResultJobsTests : HostDriver
@@ -32,10 +31,8 @@ public class ResultJobsTests : HostDriver
 		Assert.Contains("_messageText \"You have reached mind level 1!\"", screen);
 		Assert.Contains("_txt \"x1\"", screen);
 		Assert.InRange(HintHelper.GetHintsCount(HintType.RandomLetter), 1, 2); // a theme win may add one hint of any kind
-		// The upgrade items show only their pictures, which have no placeholder art.
-		var listed = SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<UnlockedProductItem>())
-			.Where(i => i.Upgrade != null).Select(i => i.Upgrade.Type);
-		Assert.Equal(new[] { UpgradeType.AcademHat, UpgradeType.BlueGlasses }, listed);
+		// Each unlocked item shows its picture.
+		Assert.Matches("^academ_hat blue_glasses product_name_0[789]$", string.Join(" ", Regex.Matches(screen, @"_imgProduct <(\w+)>").Select(m => m.Groups[1].Value)));
 		Assert.Contains("_levelNumber \"2\"", Run("back", "back", "call WinResultSceneController.Next"));
 		Assert.Empty(_host.Errors);
 	}
