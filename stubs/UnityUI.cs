@@ -38,7 +38,10 @@ namespace UnityEngine.UI
 
         public Image image => GetComponent<Image>();
 
-        public ButtonClickedEvent onClick { get; private set; } = new ButtonClickedEvent();
+        // The click list that a layout fills, as the editor's OnClick list does.
+        [SerializeField] private ButtonClickedEvent _onClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick => _onClick;
 
         [System.Serializable]
         public class ButtonClickedEvent : UnityEvent
