@@ -175,10 +175,8 @@ public static class InventoryHelper
         if (upgrade1.ConflictInventoryGroup == upgrade2.ConflictInventoryGroup)
             return true;
 
-        if (upgrade1.ConflictInventoryGroup == ConflictInventoryGroup.LeftEye ||
-            upgrade1.ConflictInventoryGroup == ConflictInventoryGroup.LeftEye &&
+        if (upgrade1.ConflictInventoryGroup == ConflictInventoryGroup.LeftEye &&
             upgrade2.ConflictInventoryGroup == ConflictInventoryGroup.Glasses ||
-            upgrade2.ConflictInventoryGroup == ConflictInventoryGroup.LeftEye ||
             upgrade2.ConflictInventoryGroup == ConflictInventoryGroup.LeftEye &&
             upgrade1.ConflictInventoryGroup == ConflictInventoryGroup.Glasses)
             return true;

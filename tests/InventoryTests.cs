@@ -7,6 +7,7 @@ public class InventoryTests : TestBase
 	[InlineData(UpgradeType.AcademHat, UpgradeType.CatEars, true)]
 	[InlineData(UpgradeType.SimCard, UpgradeType.SimCard, true)]
 	[InlineData(UpgradeType.BlueOcular, UpgradeType.BlueGlasses, true)]
+	[InlineData(UpgradeType.BlueOcular, UpgradeType.AcademHat, false)]
 	[InlineData(UpgradeType.RedOcular, UpgradeType.BlackGlasses, false)]
 	[InlineData(UpgradeType.BlueOcular, UpgradeType.SimCard, false)]
 	[InlineData(UpgradeType.SimCard, UpgradeType.BigChip, false)]
