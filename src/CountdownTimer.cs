@@ -56,9 +56,10 @@ public class CountdownTimer : MonoBehaviour {
 
             }
             else {
-                // Needs a subscriber, since Invoke on a null event throws. Clearing _inProgress
-                // stops updates until Setup is called again.
-                CountDownEvent.Invoke();
+                // Clearing _inProgress stops updates until Setup is called again.
+                if (CountDownEvent != null) {
+                    CountDownEvent.Invoke();
+                }
                 _inProgress = false;
             }
 

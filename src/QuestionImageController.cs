@@ -59,10 +59,11 @@ public class QuestionImageController
     }
 
     /// <summary>
-    /// Destroys the sprite made in the constructor; the texture under it is not destroyed here.
+    /// Destroys the sprite made in the constructor and the texture under it.
     /// </summary>
     public void Destroy()
     {
+        UnityEngine.Object.Destroy(this._questionSprite.texture);
         UnityEngine.Object.Destroy(this._questionSprite);
     }
 }

@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 5-8 of issue 7, played through the host.
@@ -52,6 +54,19 @@ public class GameJobsTests : HostDriver
 		Assert.DoesNotContain("twoButton", Run("tap _openWordButton"));
 		Assert.DoesNotContain("twoButton", Run("call ThemeGameSceneControlled.WatchVideoToOpenWord"));
 		Assert.InRange(DateTime.UtcNow - PrefsHelper.GetTime("open_word_time"), TimeSpan.Zero, TimeSpan.FromMinutes(1));
+		// Leaving the question frees its picture.
+		var picture = ((Image)Field("_imgQuestion")).sprite.texture;
+		Assert.StartsWith("ResultScreenWin", Run("call ThemeGameSceneControlled.CheckAnswerAndOpenResultMenu"));
+		Assert.True(picture == null);
+		Assert.Empty(_host.Errors);
+	}
+
+	[Fact]
+	public void CountdownEndsWithNoListener()
+	{
+		Theme();
+		new GameObject("timer", typeof(Text), typeof(CountdownTimer)).GetComponent<CountdownTimer>().Setup(DateTime.UtcNow.Ticks, 0);
+		Run("wait 1");
 		Assert.Empty(_host.Errors);
 	}
 
@@ -109,7 +124,10 @@ public class GameJobsTests : HostDriver
 		.Select(m => m.Groups[1].Success ? m.Groups[1].Value : "_"));
 
 	// The answer a player reads off the question's picture, which the screen does not show.
-	private static string Answer() => string.Concat((IEnumerable<string>)typeof(GameSceneController)
-		.GetField("_localizedWords", BindingFlags.NonPublic | BindingFlags.Instance)
-		.GetValue(SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponent<GameSceneController>()).First(c => c != null)));
+	private static string Answer() => string.Concat((IEnumerable<string>)Field("_localizedWords"));
+
+	// A field of the question's scene controller.
+	private static object Field(string name) => typeof(GameSceneController)
+		.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)
+		.GetValue(SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponent<GameSceneController>()).First(c => c != null));
 }
