@@ -29,11 +29,11 @@ public class Moving : MonoBehaviour
 	{
 		if (_inProgress)
 		{
-			// The handler fires on the frame after time runs out, once, and only after the final
-			// lerp step.
+			// The handler fires on the frame after time runs out, once, with the destination set.
 			if (_passedTime >= _duration)
 			{
 				_inProgress = false;
+				_rectTransform.position = _destination;
 				if (_completeHandler != null)
 				{
 					_completeHandler();

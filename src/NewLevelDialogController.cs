@@ -121,8 +121,8 @@ public class NewLevelDialogController : DialogController
             // percent so they fit.
             _button.position = new Vector2(_initButtonPosition.x, _initButtonPosition.y + ButtonOffset);
             
-            _row1.localScale = new Vector3(_row1.localScale.x * 0.9f, _row1.localScale.y * 0.9f, 0);
-            _row2.localScale = new Vector3(_row2.localScale.x * 0.9f, _row2.localScale.y * 0.9f, 0);
+            _row1.localScale = new Vector3(_row1.localScale.x * 0.9f, _row1.localScale.y * 0.9f, _row1.localScale.z);
+            _row2.localScale = new Vector3(_row2.localScale.x * 0.9f, _row2.localScale.y * 0.9f, _row2.localScale.z);
         }
 
     }

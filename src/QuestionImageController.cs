@@ -54,7 +54,7 @@ public class QuestionImageController
         var tex = new Texture2D(2, 2);
         tex.LoadImage(textureData.bytes);
 
-        _questionSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(tex.width / 2f, tex.height / 2f));
+        _questionSprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
         imgQuestion.GetComponent<Image>().sprite = this._questionSprite;
     }
 

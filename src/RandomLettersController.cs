@@ -85,9 +85,8 @@ public class RandomLettersController
 
         while (chars.Count < RandomLettersCount)
         {
-            // Random.Range with ints excludes the max, and the extra -1 means the last alphabet
-            // character is never picked.
-            chars.Add(allChars[Random.Range(0, allChars.Length - 1)]);
+            // Random.Range with ints excludes the max.
+            chars.Add(allChars[Random.Range(0, allChars.Length)]);
         }
 
         // Reshuffles until no answer word appears whole in the row; this does not stop while some

@@ -29,11 +29,12 @@ public class Scaling : MonoBehaviour
 	{
 		if (_inProgress)
 		{
-			// Handler fires on the frame after time runs out; a non-positive duration never
-			// finishes.
+			// Handler fires on the frame after time runs out, with the destination scale set; a
+			// non-positive duration finishes on the first frame.
 			if (_passedTime >= _duration)
 			{
 				_inProgress = false;
+				_rectTransform.localScale = _destination;
 				if (_completeHandler != null)
 				{
 					_completeHandler();
@@ -59,7 +60,7 @@ public class Scaling : MonoBehaviour
 
 	public void ScaleTo(float x, float y, float duration, CompleteHandler completeHandler = null)
 	{
-		// The z target is taken from the position's z, not the current scale.
-		ScaleTo(new Vector3(x, y, GetComponent<RectTransform>().position.z), duration, completeHandler);
+		// The z scale stays as it is.
+		ScaleTo(new Vector3(x, y, GetComponent<RectTransform>().localScale.z), duration, completeHandler);
 	}
 }

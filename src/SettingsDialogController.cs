@@ -52,7 +52,7 @@ public class SettingsDialogController : DialogController
         // scene is missing.
         SavingHelper.Instance.SaveGame((bool success) =>
         {
-            if (gameObject == null || GetComponentInParent<CommonScene>() == null)
+            if (this == null || GetComponentInParent<CommonScene>() == null)
             {
                 return;
             }     
@@ -76,7 +76,7 @@ public class SettingsDialogController : DialogController
         
         SavingHelper.Instance.LoadGame(delegate(bool success)
         {
-            if (gameObject == null || GetComponentInParent<CommonScene>() == null)
+            if (this == null || GetComponentInParent<CommonScene>() == null)
             {
                 return;
             }
