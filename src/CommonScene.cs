@@ -268,11 +268,11 @@ public class CommonScene : MonoBehaviour {
     public void OpenVideoAd(RewardedVideoAdListener.FinishHandler finishHandler) {
         Debug.Log("[CommonScene] OpenVideoAd");
         // If no ad is loaded, nothing is shown and finishHandler is never called.
-        if (AppodealAds.Unity.Api.Appodeal.isLoaded(128)) {
+        if (AppodealAds.Unity.Api.Appodeal.isLoaded(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO)) {
             // The listener is replaced before show so that this call's handler receives the finish
             // callback.
             AppodealAds.Unity.Api.Appodeal.setRewardedVideoCallbacks(new RewardedVideoAdListener(finishHandler));
-            AppodealAds.Unity.Api.Appodeal.show(128);
+            AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
         }
     }
 

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class CounterText : MonoBehaviour {
     public delegate void CompleteHandlerDelegate();
     public delegate void ChangeHandlerDelegate(int value);
-    private const float Time = 2f;
+    private const float AnimationTime = 2f;
 
     private string _prefix;
     private int _realValue;
@@ -65,7 +65,7 @@ public class CounterText : MonoBehaviour {
             // Speed is half the distance per second, so the animation takes about two seconds: 0
             // to 100 gives 50 per second. Ceil/Floor keep any nonzero distance moving: a distance
             // of 1 gives 0.5, rounded up to 1.
-            var speed = (realValue - _displayedValue)/2f;
+            var speed = (realValue - _displayedValue)/AnimationTime;
             if (speed > 0f) {
                 _changeSpeed = Mathf.CeilToInt(speed);
             }

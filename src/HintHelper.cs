@@ -10,7 +10,7 @@ public static class HintHelper
     /// <summary>
     /// The cooldown is one hour in ticks, where 36,000,000,000 ticks equal 3,600 seconds.
     /// </summary>
-    private const long VideoBlockTimeTicks = 36000000000;
+    private const long VideoBlockTimeTicks = Constants.TicksPerHour;
 
     public static int GetHintsCount(HintType hintType)
     {

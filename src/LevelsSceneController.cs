@@ -61,7 +61,7 @@ public class LevelsSceneController : MonoBehaviour
                     {
                         GetComponentInParent<CommonScene>().OpenTwoButtonsDialog("Dialog_exam_question_title", "Dialog_exam_question_body", () =>
                         {
-                            MoneyHelper.AddMoney(-50);
+                            MoneyHelper.AddMoney(-ExamPrice);
                             GetComponent<CommonScene>().OpenGameScene(game);
                         }, null);
                     }

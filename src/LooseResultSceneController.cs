@@ -8,7 +8,7 @@ public class LooseResultSceneController : ResultSceneController
     /// <summary>
     /// 36,000,000,000 ticks of 100 ns each is one hour.
     /// </summary>
-    private const long SkipBlockTimeTicks = 36000000000; // 1 час в тиках
+    private const long SkipBlockTimeTicks = Constants.TicksPerHour; // 1 час в тиках
 
     [SerializeField] private LocalizedText _buttonTextLine1;
     [SerializeField] private LocalizedText _buttonTextLine2;

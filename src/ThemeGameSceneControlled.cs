@@ -9,7 +9,7 @@ public class ThemeGameSceneControlled : GameSceneController
     /// <summary>
     /// 36,000,000,000 ticks of 100 ns is one hour between video reveals.
     /// </summary>
-    private const long OpenWordBlockTimeTicks = 36000000000L;
+    private const long OpenWordBlockTimeTicks = Constants.TicksPerHour;
 
     [SerializeField]
     private Text _levelNumber;

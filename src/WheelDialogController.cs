@@ -110,7 +110,7 @@ public class WheelDialogController : DialogController
             _turnButtonText.GetComponent<LocalizedText>().SetEnabled(false);
             _turnButtonText.GetComponent<Text>().text = string.Empty;
             _turnButtonText.GetComponent<CountdownTimer>()
-                .Setup(WheelHelper.GetLowestWatchTime(), 432000000000L);
+                .Setup(WheelHelper.GetLowestWatchTime(), WheelHelper.WheelBlockTime);
             _turnButtonTexture.image.overrideSprite = _watchLockedSprite;
         }
     }
