@@ -115,8 +115,7 @@ public class ExamGameSceneController : GameSceneController
 				_game.AddInputCharsCount(diffCount == 0 ? _answerLettersController.Letters.Count : 0);
 				if (_game.IsCompleted())
 				{
-					LevelResultType levelResultType = LevelResultType.Win;
-					GetComponent<CommonScene>().OpenResultScene(new GameResult(_game, _question, levelResultType, _answerLettersController.GetInputWords().ToArray()));
+					GetComponent<CommonScene>().OpenResultScene(new GameResult(_game, _question, LevelResultType.Win, _answerLettersController.GetInputWords().ToArray()));
 				}
 				else
 				{
@@ -125,10 +124,9 @@ public class ExamGameSceneController : GameSceneController
 			}
 			else
 			{
-				LevelResultType levelResultType = LevelResultType.Loose;
 				((ExamGame)_game).ErrorsCount++;
 				_game.OnCurrentLevelCompleted();
-				GetComponent<CommonScene>().OpenResultScene(new GameResult(_game, _question, levelResultType, _answerLettersController.GetInputWords().ToArray()));
+				GetComponent<CommonScene>().OpenResultScene(new GameResult(_game, _question, LevelResultType.Loose, _answerLettersController.GetInputWords().ToArray()));
 			}
 		}
 	}

@@ -74,7 +74,7 @@ public class HashedString
 		{
 			return string.IsNullOrEmpty(this._value);
 		}
-		return this._value.ToString().Equals(this._defVal);
+		return this._value.Equals(this._defVal);
 	}
 
 	/// <summary>

@@ -84,7 +84,7 @@ public class MindAnimContainer : MonoBehaviour
 	{
 		// Reference comparison: only the very same instance skips the rebuild. A distinct but
 		// equal level still rebuilds, and null is ignored while no level has been set.
-		if ((object)mindLevel == (object)_mindLevel)
+		if (mindLevel == _mindLevel)
 		{
 			return;
 		}
@@ -149,8 +149,7 @@ public class MindAnimContainer : MonoBehaviour
 
 	private GameObject GetAppropriateAnimPrefab(MindLevel mindLevel)
 	{
-		int number = mindLevel.Number;
-		switch (number)
+		switch (mindLevel.Number)
 		{
 		// Levels 0 and 1 share the first prefab. Numbers outside 0–10 throw after the old
 		// animation is destroyed and the new level stored.

@@ -103,7 +103,7 @@ public class PurchaseShopDialogController : DialogController, PurchasesShopItem.
         {
             if (itemCount >= _items.Count)
             {
-                _items.Add((GameObject) Instantiate(_itemSample, parentTransform)); 
+                _items.Add(Instantiate(_itemSample, parentTransform)); 
             }
             PurchasesShopItem purchasesShopItem = _items[itemCount].GetComponent<PurchasesShopItem>();
 

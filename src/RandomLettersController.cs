@@ -95,8 +95,7 @@ public class RandomLettersController
         {
             chars.Shuffle();
             string charsString = new string(chars.ToArray());
-            bool exit = _localizedWords.All((string word) => !charsString.Contains(word));
-            if (exit)
+            if (_localizedWords.All((string word) => !charsString.Contains(word)))
             {
                 break;
             }

@@ -32,7 +32,7 @@ public static class TextHelper
       return;
     }
 
-    Debug.Log((object) ("[TextHelper] load: " + localeFolder));
+    Debug.Log("[TextHelper] load: " + localeFolder);
 
     if (TextHelper._textTable == null)
     {
@@ -45,11 +45,10 @@ public static class TextHelper
 
     // Every asset under languages/<folder> is cast to TextAsset and merged into one table, so a
     // key defined in two files keeps whichever file loads last.
-    Object[] array = Resources.LoadAll(TextHelper.Folder + localeFolder);
-    Object[] array2 = array;
-    for (int i = 0; i < array2.Length; i++)
+    Object[] assets = Resources.LoadAll(TextHelper.Folder + localeFolder);
+    for (int i = 0; i < assets.Length; i++)
     {
-      TextAsset textAsset = (TextAsset) array2[i];
+      TextAsset textAsset = (TextAsset) assets[i];
       PropertiesUtils.Load(TextHelper._textTable, new MemoryStream(textAsset.bytes));
     }
 

@@ -26,50 +26,48 @@ public class UpgradeAnimSlotContainer
         levelNumber = 1;
       }
 
-      List<UpgradeAnimSlot> list;
-      List<UpgradeAnimSlot> list2 = new List<UpgradeAnimSlot>();
-      list2.Add(new UpgradeAnimSlot(UpgradeType.LensTier1, "magnifier_first", "magnifier_first", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.LensTier2, "magnifier_first", "magnifier_second", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.LensTier3, "magnifier_first", "magnifier_third", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.AcademHat, "improvement_academic_hat", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.BlueGlasses, "Glasses", "improvement_glasses_first", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.CatEars, "improvement_ears", "improvement_ears", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.DevilHorns, "improvement_ears", "improvement_ears_devil", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.Nimbus, "improvement_nimbus", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.ChaplinHat, "improvement_hat", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.ChaplinMustache, "improvement_mustache", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.SimCard, "improvement_flash", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.BigChip, "improvement", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.SmallChip, "Chip", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.BlackGlasses, "Glasses", "improvement_glasses_black", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.ThreeDGlasses, "Glasses", "improvement_glasses_three", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.StylishGlasses, "Glasses", "improvement_glasses_two", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.TwoDiods, "improvement_diod", "improvement_diod_first", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.ThreeDiods, "improvement_diod", "improvement_diod_two", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.RedOcular, "improvement_eyes", "improvement_eye_first", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.BlueOcular, "improvement_eyes-2", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.DoubleOcular, "improvement_eyes-3", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.SimpleVisor, "improvement_eyes", "improvement_eye_four", string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.OcularVisor, "improvement_eyes", "improvement_eye_five", string.Empty, string.Empty));
+      List<UpgradeAnimSlot> slots = new List<UpgradeAnimSlot>();
+      slots.Add(new UpgradeAnimSlot(UpgradeType.LensTier1, "magnifier_first", "magnifier_first", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.LensTier2, "magnifier_first", "magnifier_second", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.LensTier3, "magnifier_first", "magnifier_third", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.AcademHat, "improvement_academic_hat", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.BlueGlasses, "Glasses", "improvement_glasses_first", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.CatEars, "improvement_ears", "improvement_ears", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.DevilHorns, "improvement_ears", "improvement_ears_devil", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.Nimbus, "improvement_nimbus", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.ChaplinHat, "improvement_hat", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.ChaplinMustache, "improvement_mustache", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.SimCard, "improvement_flash", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.BigChip, "improvement", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.SmallChip, "Chip", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.BlackGlasses, "Glasses", "improvement_glasses_black", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.ThreeDGlasses, "Glasses", "improvement_glasses_three", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.StylishGlasses, "Glasses", "improvement_glasses_two", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.TwoDiods, "improvement_diod", "improvement_diod_first", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.ThreeDiods, "improvement_diod", "improvement_diod_two", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.RedOcular, "improvement_eyes", "improvement_eye_first", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.BlueOcular, "improvement_eyes-2", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.DoubleOcular, "improvement_eyes-3", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.SimpleVisor, "improvement_eyes", "improvement_eye_four", string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.OcularVisor, "improvement_eyes", "improvement_eye_five", string.Empty, string.Empty));
       // Tattoo entries build level-dependent names, e.g. level 3 gives attachment "ArmL2-3
       // Tattoed" and default "ArmL2-3".
-      list2.Add(new UpgradeAnimSlot(UpgradeType.LikeTattoo, "ArmL2-1", string.Format("ArmL2-{0} Tattoed", levelNumber), string.Empty, string.Format("ArmL2-{0}", levelNumber)));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.LikeTattoo, "ArmL2-1", string.Format("ArmL2-{0} Tattoed", levelNumber), string.Empty, string.Format("ArmL2-{0}", levelNumber)));
       // Level 9 uses the "Tattoed3" compound attachment, every other level uses "Tattoed5"; level
       // 4 gives "Body-4 Tattoed5".
-      list2.Add((levelNumber != 9) ? new UpgradeAnimSlot(UpgradeType.HeartTattoo, "Body-1", string.Format("Body-{0} Tattoed", levelNumber), string.Format("Body-{0} Tattoed5", levelNumber), string.Format("Body-{0}", levelNumber)) : new UpgradeAnimSlot(UpgradeType.HeartTattoo, "Body-1", string.Format("Body-{0} Tattoed", levelNumber), string.Format("Body-{0} Tattoed3", levelNumber), string.Format("Body-{0}", levelNumber)));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.LampTattoo, "ArmR1-1", string.Format("ArmR1-{0} Tattoed", levelNumber), string.Empty, string.Format("ArmR1-{0}", levelNumber)));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.CloverTattoo, "ArmL1-1", string.Format("ArmL1-{0} Tattoed", levelNumber), string.Empty, string.Format("ArmL1-{0}", levelNumber)));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.DoveTattoo, "ArmR2-1", string.Format("ArmR2-{0} Tattoed", levelNumber), string.Empty, string.Format("ArmR2-{0}", levelNumber)));
+      slots.Add((levelNumber != 9) ? new UpgradeAnimSlot(UpgradeType.HeartTattoo, "Body-1", string.Format("Body-{0} Tattoed", levelNumber), string.Format("Body-{0} Tattoed5", levelNumber), string.Format("Body-{0}", levelNumber)) : new UpgradeAnimSlot(UpgradeType.HeartTattoo, "Body-1", string.Format("Body-{0} Tattoed", levelNumber), string.Format("Body-{0} Tattoed3", levelNumber), string.Format("Body-{0}", levelNumber)));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.LampTattoo, "ArmR1-1", string.Format("ArmR1-{0} Tattoed", levelNumber), string.Empty, string.Format("ArmR1-{0}", levelNumber)));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.CloverTattoo, "ArmL1-1", string.Format("ArmL1-{0} Tattoed", levelNumber), string.Empty, string.Format("ArmL1-{0}", levelNumber)));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.DoveTattoo, "ArmR2-1", string.Format("ArmR2-{0} Tattoed", levelNumber), string.Empty, string.Format("ArmR2-{0}", levelNumber)));
       // The yin-yang entry does not depend on the level, unlike the other arm tattoos.
-      list2.Add(new UpgradeAnimSlot(UpgradeType.YinYangTattoo, "ArmR3-2", "Fist-Prism-4 tattoed", string.Empty, "Fist-Prism-4"));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.YinYangTattoo, "ArmR3-2", "Fist-Prism-4 tattoed", string.Empty, "Fist-Prism-4"));
       // Same level 9 split as the heart tattoo, since both tattoos share the "Body-1" slot.
-      list2.Add((levelNumber != 9) ? new UpgradeAnimSlot(UpgradeType.DnaTattoo, "Body-1", string.Format("Body-{0} Tattoed2", levelNumber), string.Format("Body-{0} Tattoed5", levelNumber), string.Format("Body-{0}", levelNumber)) : new UpgradeAnimSlot(UpgradeType.DnaTattoo, "Body-1", string.Format("Body-{0} Tattoed2", levelNumber), string.Format("Body-{0} Tattoed3", levelNumber), string.Format("Body-{0}", levelNumber)));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.DragonTattoo, "Dragon tattoo", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.AtomTattoo, "Atom tattoo", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.SantaHat, "improvement_hat_santa", string.Empty, string.Empty, string.Empty));
-      list2.Add(new UpgradeAnimSlot(UpgradeType.SantaMustache, "improvement_mustache_santa", string.Empty, string.Empty, string.Empty));
-      list = list2;
-      return list.AsReadOnly();
+      slots.Add((levelNumber != 9) ? new UpgradeAnimSlot(UpgradeType.DnaTattoo, "Body-1", string.Format("Body-{0} Tattoed2", levelNumber), string.Format("Body-{0} Tattoed5", levelNumber), string.Format("Body-{0}", levelNumber)) : new UpgradeAnimSlot(UpgradeType.DnaTattoo, "Body-1", string.Format("Body-{0} Tattoed2", levelNumber), string.Format("Body-{0} Tattoed3", levelNumber), string.Format("Body-{0}", levelNumber)));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.DragonTattoo, "Dragon tattoo", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.AtomTattoo, "Atom tattoo", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.SantaHat, "improvement_hat_santa", string.Empty, string.Empty, string.Empty));
+      slots.Add(new UpgradeAnimSlot(UpgradeType.SantaMustache, "improvement_mustache_santa", string.Empty, string.Empty, string.Empty));
+      return slots.AsReadOnly();
     }
   }
 

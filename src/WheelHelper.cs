@@ -90,21 +90,18 @@ public static class WheelHelper
 	{
 		// UTC is stored so lock checks, which also use UtcNow, are unaffected by time zone
 		// changes.
-		var time = DateTime.UtcNow;
-		PrefsHelper.SetTime(PrefUsedForFreeTime, time);
+		PrefsHelper.SetTime(PrefUsedForFreeTime, DateTime.UtcNow);
 	}
 
 	public static void SetUsedForVideo()
 	{
-		var time = DateTime.UtcNow;
-		PrefsHelper.SetTime(PrefUsedForVideoTime, time);
+		PrefsHelper.SetTime(PrefUsedForVideoTime, DateTime.UtcNow);
 	}
 
 	private static long GetLockTimerDeltaTicks(long watchVideoTimeTicks)
 	{
 		// Remaining lock in ticks; negative once expired. Example: used 13 hours ago gives 12h -
 		// 13h = -1h, so unlocked.
-		long deltaTicks = WheelBlockTime - (DateTime.UtcNow.Ticks - watchVideoTimeTicks);
-		return deltaTicks;
+		return WheelBlockTime - (DateTime.UtcNow.Ticks - watchVideoTimeTicks);
 	}
 }

@@ -11,7 +11,7 @@ public static class WheelPrizeContainer
 	public static List<WheelPrize> GetPrizeDatas()
 	{
 		Upgrade betterUpgrade = WheelHelper.GetBetterUpgrade();
-		var result = new List<WheelPrize>
+		return new List<WheelPrize>
 		{
 			UpgradesHelper.IsPurchased(UpgradesContainer.GetUpgrade(UpgradeType.LensTier3))
 				? new WheelPrize(PrizeType.HintPack4,			"ui/purchases/product_name_03",				string.Empty,													"WheelPrize_hint_pack_4",			1)
@@ -37,6 +37,5 @@ public static class WheelPrizeContainer
 			new WheelPrize(PrizeType.SmileMinus3,			"ui/wheel_prizes/smile_upset",				"-" + WheelHelper.GetMoneyMinusValue(PrizeType.SmileMinus3),	"WheelPrize_smile_minus_3",			11),
 			new WheelPrize(PrizeType.HintPack3,				"ui/purchases/product_name_04",				string.Empty,													"WheelPrize_hint_pack_3",			11),
 		};
-		return result;
 	}
 }
