@@ -91,10 +91,10 @@ public class AnswerLettersController
 		foreach (var localizedWord in _localizedWords)
 		{
 			//Font size for word
-			float fontSize = localizedWord.Length < 12 ? 1f : 0.8f;
+			float letterScale = localizedWord.Length < 12 ? 1f : 0.8f;
 
-			float letterWidth = rectangleLetter.width * fontSize;
-			float column = (rectanglePanel.width - rectangleLetter.width * localizedWord.Length * fontSize) / 2;
+			float letterWidth = rectangleLetter.width * letterScale;
+			float column = (rectanglePanel.width - rectangleLetter.width * localizedWord.Length * letterScale) / 2;
 
 			foreach (char reqLetter in localizedWord)
 			{
@@ -103,9 +103,9 @@ public class AnswerLettersController
 				// Scaled letters are shifted down by half of the lost height, e.g. 0.1 of the
 				// height at 0.8 scale.
 				newLetter.GetComponent<RectTransform>().position = new Vector3(column + rectanglePanel.x,
-					row + (1 - fontSize) * 0.5f * rectangleLetter.height,
+					row + (1 - letterScale) * 0.5f * rectangleLetter.height,
 					firstAnswerLetterPosition.z);
-				newLetter.GetComponent<RectTransform>().localScale = new Vector3(fontSize, fontSize, fontSize);
+				newLetter.GetComponent<RectTransform>().localScale = new Vector3(letterScale, letterScale, letterScale);
 
 				newLetter.GetComponent<Button>().onClick.AddListener(() =>
 				{

@@ -8,27 +8,27 @@ public static class CollectionUtils
     /// <summary>
     /// In-place shuffle; the integer Random.Range excludes the upper bound, so j falls in [i, n).
     /// </summary>
-    public static void Shuffle<T>(this T[] numbers)
+    public static void Shuffle<T>(this T[] items)
     {
-        for (int i = 0; i < numbers.Length; i++)
+        for (int i = 0; i < items.Length; i++)
         {
-            T swap = numbers[i];
-            int j = UnityEngine.Random.Range(i, numbers.Length);
+            T swap = items[i];
+            int j = UnityEngine.Random.Range(i, items.Length);
 
-            numbers[i] = numbers[j];
-            numbers[j] = swap;
+            items[i] = items[j];
+            items[j] = swap;
         }
     }
 
-    public static void Shuffle<T>(this IList<T> numbers)
+    public static void Shuffle<T>(this IList<T> items)
     {
-        for (int i = 0; i < numbers.Count; i++)
+        for (int i = 0; i < items.Count; i++)
         {
-            T swap = numbers[i];
-            int j = UnityEngine.Random.Range(i, numbers.Count);
+            T swap = items[i];
+            int j = UnityEngine.Random.Range(i, items.Count);
 
-            numbers[i] = numbers[j];
-            numbers[j] = swap;
+            items[i] = items[j];
+            items[j] = swap;
         }
     }
 

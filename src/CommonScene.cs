@@ -61,8 +61,8 @@ public class CommonScene : MonoBehaviour {
         controller.AddComponent(typeof(PurchaseController));
         var saving = new GameObject("saving_object");
         saving.AddComponent(typeof(SavingHelper));
-        var noth = new GameObject("notification_object");
-        noth.AddComponent(typeof(NotificationHelper));
+        var notification = new GameObject("notification_object");
+        notification.AddComponent(typeof(NotificationHelper));
         // Dialogs are hosted under this object's RectTransform, so it must be a UI object.
         _dialogContainer = new DialogContainer(gameObject.GetComponent<RectTransform>());
     }

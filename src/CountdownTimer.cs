@@ -11,9 +11,9 @@ public class CountdownTimer : MonoBehaviour {
     private long _baseTimeTicks;
     private long _durationTicks;
 
-    private long _skipTimeDeltaTicks;
+    private long _remainingTicks;
     private bool _inProgress;
-    private long _prevSkipTimeTicksUpdate = long.MinValue;
+    private long _shownRemainingTicks = long.MinValue;
 
     public event CountdownEndHandler CountDownEvent;
     public delegate void CountdownEndHandler();
@@ -34,24 +34,24 @@ public class CountdownTimer : MonoBehaviour {
 
     private void Update() {
         if (_inProgress) {
-            _skipTimeDeltaTicks = _durationTicks - (DateTime.UtcNow.Ticks - _baseTimeTicks);
-            if (_skipTimeDeltaTicks > 0) {
+            _remainingTicks = _durationTicks - (DateTime.UtcNow.Ticks - _baseTimeTicks);
+            if (_remainingTicks > 0) {
                 // Redraws only after the remaining time moves by more than a second. The
                 // long.MinValue start forces the first draw.
-                if (Math.Abs(_skipTimeDeltaTicks - _prevSkipTimeTicksUpdate) > TimeSpan.TicksPerSecond) {
+                if (Math.Abs(_remainingTicks - _shownRemainingTicks) > TimeSpan.TicksPerSecond) {
                     // Over 10 hours shows h:m:s. Otherwise minutes may pass 59, e.g. 2 h 5 min 3 s
                     // shows "125:03".
-                    if (_skipTimeDeltaTicks > 10 * TimeSpan.TicksPerHour) {
-                        _text.GetComponent<Text>().text = string.Format(TimeFormatHours,
-                        _skipTimeDeltaTicks / (TimeSpan.TicksPerHour),
-                        _skipTimeDeltaTicks % (TimeSpan.TicksPerHour) / (TimeSpan.TicksPerMinute),
-                        _skipTimeDeltaTicks % (TimeSpan.TicksPerMinute) / (TimeSpan.TicksPerSecond));
+                    if (_remainingTicks > 10 * TimeSpan.TicksPerHour) {
+                        _text.text = string.Format(TimeFormatHours,
+                        _remainingTicks / (TimeSpan.TicksPerHour),
+                        _remainingTicks % (TimeSpan.TicksPerHour) / (TimeSpan.TicksPerMinute),
+                        _remainingTicks % (TimeSpan.TicksPerMinute) / (TimeSpan.TicksPerSecond));
                     } else {
-                        _text.GetComponent<Text>().text = string.Format(TimeFormatMinutes,
-                        _skipTimeDeltaTicks / (TimeSpan.TicksPerMinute),
-                        _skipTimeDeltaTicks % (TimeSpan.TicksPerMinute) / (TimeSpan.TicksPerSecond));
+                        _text.text = string.Format(TimeFormatMinutes,
+                        _remainingTicks / (TimeSpan.TicksPerMinute),
+                        _remainingTicks % (TimeSpan.TicksPerMinute) / (TimeSpan.TicksPerSecond));
                     }
-                    _prevSkipTimeTicksUpdate = _skipTimeDeltaTicks;
+                    _shownRemainingTicks = _remainingTicks;
                 }
 
             }

@@ -51,10 +51,10 @@ public class DrawResultSceneController : ResultSceneController
     {
         // The current total is passed as the experience before adding, with nothing added, so
         // ApplyAddedExp takes its no-gain branch and no coins fly.
-        int addedExp = ExpHelper.GetExp();
+        int currentExp = ExpHelper.GetExp();
         int currentMoney = MoneyHelper.GetMoney();
 
-        var resultGrowth = new GameResultGrowth(0, 0, addedExp, 0, currentMoney);
+        var resultGrowth = new GameResultGrowth(0, 0, currentExp, 0, currentMoney);
 
         ApplyAddedExp(resultGrowth);
         ApplyAddedMoney(resultGrowth);

@@ -26,11 +26,11 @@ public class HintController
     private readonly AnswerLettersController _answerLettersController;
     private readonly IGameController _gameController;
 
-    public HintController(GameHintItem _randomLetterItem, GameHintItem _firstAndLastItem, GameHintItem _removeRedundantItem, IGame game, ReadOnlyCollection<string> localizedWords, RandomLettersController randomLettersController, AnswerLettersController answerLettersController, IGameController gameController)
+    public HintController(GameHintItem randomLetterItem, GameHintItem firstAndLastItem, GameHintItem removeRedundantItem, IGame game, ReadOnlyCollection<string> localizedWords, RandomLettersController randomLettersController, AnswerLettersController answerLettersController, IGameController gameController)
     {
-        this._randomLetterItem = _randomLetterItem;
-        this._firstAndLastItem = _firstAndLastItem;
-        this._removeRedundantItem = _removeRedundantItem;
+        this._randomLetterItem = randomLetterItem;
+        this._firstAndLastItem = firstAndLastItem;
+        this._removeRedundantItem = removeRedundantItem;
         this._game = game;
         this._localizedWords = localizedWords;
         this._randomLettersController = randomLettersController;
@@ -50,14 +50,14 @@ public class HintController
     /// </summary>
     public void UpdateHintsState()
     {
-        int RandomLetterHintCount = _game.GetHintCount(HintType.RandomLetter);
-        _randomLetterItem.SetData(RandomLetterHintCanBeApplied() && RandomLetterHintCount > 0, RandomLetterHintCount);
+        int randomLetterHintCount = _game.GetHintCount(HintType.RandomLetter);
+        _randomLetterItem.SetData(RandomLetterHintCanBeApplied() && randomLetterHintCount > 0, randomLetterHintCount);
 
-        int FirstAndLastHintCount = _game.GetHintCount(HintType.FirstAndLast);
-        _firstAndLastItem.SetData(FirstAndLastHintHintCanBeApplied() && FirstAndLastHintCount > 0, FirstAndLastHintCount);
+        int firstAndLastHintCount = _game.GetHintCount(HintType.FirstAndLast);
+        _firstAndLastItem.SetData(FirstAndLastHintCanBeApplied() && firstAndLastHintCount > 0, firstAndLastHintCount);
 
-        int RemoveRedundantCount = _game.GetHintCount(HintType.RemoveRedundant);
-        _removeRedundantItem.SetData(RemoveRedundantCount > 0, RemoveRedundantCount);
+        int removeRedundantCount = _game.GetHintCount(HintType.RemoveRedundant);
+        _removeRedundantItem.SetData(removeRedundantCount > 0, removeRedundantCount);
     }
 
     public void TryUseHint(HintType hintType)
@@ -78,7 +78,7 @@ public class HintController
                 break;
 
             case HintType.FirstAndLast:
-                if (FirstAndLastHintHintCanBeApplied())
+                if (FirstAndLastHintCanBeApplied())
                 {
                     ApplyFirstAndLastLetterHint();
                 }
@@ -172,13 +172,13 @@ public class HintController
     private void ApplyFirstAndLastLetterHint()
     {
         List<AnswerLetter> answerLetters = GetUnblockedAnswerLetters();
-        // With one open letter both calls hit the same slot; the second returns early because the
-        // letter is already locked.
+        // With one open letter both calls hit the same slot; the second releases the letter the
+        // first placed and places a matching one again.
         OpenAnswerLetter(answerLetters[0], FirstAndLastHintColor);
         OpenAnswerLetter(answerLetters[answerLetters.Count - 1], FirstAndLastHintColor);
     }
 
-    private bool FirstAndLastHintHintCanBeApplied()
+    private bool FirstAndLastHintCanBeApplied()
     {
         List<AnswerLetter> answerLetters = GetUnblockedAnswerLetters();
         return answerLetters.Count > 0;
@@ -201,7 +201,7 @@ public class HintController
             _gameController.RemoveAnswerLetter(answerLetter);
         }
 
-        bool newChoosedFaund = false;
+        bool freeLetterFound = false;
 
         // first, try to find empty random
         foreach (RandomLetter randomLetter in _randomLettersController.Letters)
@@ -214,13 +214,13 @@ public class HintController
                 _gameController.AddAnswerLetter(answerLetter, randomLetter);
                 answerLetter.Blocked = true;
                 answerLetter.Text.color = color;
-                newChoosedFaund = true;
+                freeLetterFound = true;
                 break;
             }
         }
 
         // if random is not found - will try to find choosed and reacquire
-        if (!newChoosedFaund)
+        if (!freeLetterFound)
         {
             foreach (RandomLetter randomLetter in _randomLettersController.Letters)
             {
@@ -241,12 +241,12 @@ public class HintController
     private List<AnswerLetter> GetUnblockedAnswerLetters()
     {
         List<AnswerLetter> answerLetters = new List<AnswerLetter>();
-        foreach (AnswerLetter d in _answerLettersController.Letters)
+        foreach (AnswerLetter answerLetter in _answerLettersController.Letters)
         {
             // Inactive slots are skipped, so only visible positions are offered to the hints.
-            if (!d.Blocked && d.gameObject.activeSelf)
+            if (!answerLetter.Blocked && answerLetter.gameObject.activeSelf)
             {
-                answerLetters.Add(d);
+                answerLetters.Add(answerLetter);
             }
         }
 

@@ -18,12 +18,12 @@ public static class InventoryHelper
         {
             // An empty stored string (written by SetActiveUpgrade(slot, null)) makes Enum.Parse
             // throw, which the catch turns into an empty slot.
-            var activeId = (UpgradeType)Enum.Parse(typeof(UpgradeType), PrefHashedValContainer.GetString(StaticInventorySlotTypeData.GetPrefKey(slotType)).Value);
+            var activeType = (UpgradeType)Enum.Parse(typeof(UpgradeType), PrefHashedValContainer.GetString(StaticInventorySlotTypeData.GetPrefKey(slotType)).Value);
 
             var upgrades = UpgradesContainer.GetUpgrades();
             foreach (var upgrade in upgrades)
             {
-                if (activeId.Equals(upgrade.Type) && UpgradesHelper.IsPurchased(upgrade))
+                if (activeType.Equals(upgrade.Type) && UpgradesHelper.IsPurchased(upgrade))
                     return upgrade;                
             }
 
@@ -43,8 +43,8 @@ public static class InventoryHelper
     {
         var activeUpgrades = new List<Upgrade>();
         
-        var enumArray = (InventorySlotType[])Enum.GetValues(typeof(InventorySlotType));
-        foreach (var inventorySlotType in enumArray)
+        var slotTypes = (InventorySlotType[])Enum.GetValues(typeof(InventorySlotType));
+        foreach (var inventorySlotType in slotTypes)
         {
             var activeUpgrade = GetActiveUpgrade(inventorySlotType);
             if (activeUpgrade != null)
@@ -223,49 +223,49 @@ public static class InventoryHelper
     /// </summary>
     private static bool IsUpgradeAllowedForSlot(InventorySlotType inventorySlotType, Upgrade upgrade)
     {
-        UpgradeSlotType lensSlotType;
+        UpgradeSlotType requiredSlotType;
         switch (inventorySlotType)
         {
             case InventorySlotType.CommonSlot1:
             case InventorySlotType.CommonSlot2:
-                lensSlotType = UpgradeSlotType.CommonSlot;
+                requiredSlotType = UpgradeSlotType.CommonSlot;
                 break;
             
             case InventorySlotType.LensSlot:
-                lensSlotType = UpgradeSlotType.LensSlot;
+                requiredSlotType = UpgradeSlotType.LensSlot;
                 break;
             case InventorySlotType.LikeTattooSlot:
-                lensSlotType = UpgradeSlotType.LikeTattooSlot;
+                requiredSlotType = UpgradeSlotType.LikeTattooSlot;
                 break;
             case InventorySlotType.HeartTattooSlot:
-                lensSlotType = UpgradeSlotType.HeartTattooSlot;
+                requiredSlotType = UpgradeSlotType.HeartTattooSlot;
                 break;
             case InventorySlotType.LampTattooSlot:
-                lensSlotType = UpgradeSlotType.LampTattooSlot;
+                requiredSlotType = UpgradeSlotType.LampTattooSlot;
                 break;
             case InventorySlotType.CloverTattooSlot:
-                lensSlotType = UpgradeSlotType.CloverTattooSlot;
+                requiredSlotType = UpgradeSlotType.CloverTattooSlot;
                 break;
             case InventorySlotType.DoveTattooSlot:
-                lensSlotType = UpgradeSlotType.DoveTattooSlot;
+                requiredSlotType = UpgradeSlotType.DoveTattooSlot;
                 break;
             case InventorySlotType.YinYangTattooSlot:
-                lensSlotType = UpgradeSlotType.YinYangTattooSlot;
+                requiredSlotType = UpgradeSlotType.YinYangTattooSlot;
                 break;
             case InventorySlotType.DnaTattooSlot:
-                lensSlotType = UpgradeSlotType.DnaTattooSlot;
+                requiredSlotType = UpgradeSlotType.DnaTattooSlot;
                 break;
             case InventorySlotType.DragonTattooSlot:
-                lensSlotType = UpgradeSlotType.DragonTattooSlot;
+                requiredSlotType = UpgradeSlotType.DragonTattooSlot;
                 break;
             case InventorySlotType.AtomTattooSlot:
-                lensSlotType = UpgradeSlotType.AtomTattooSlot;
+                requiredSlotType = UpgradeSlotType.AtomTattooSlot;
                 break;
             default:
                 throw new ArgumentOutOfRangeException("inventorySlotType", inventorySlotType, null);
         }
 
-        return lensSlotType == upgrade.SlotType;
+        return requiredSlotType == upgrade.SlotType;
     }
 
     /// <summary>

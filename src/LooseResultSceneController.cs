@@ -82,7 +82,7 @@ public class LooseResultSceneController : ResultSceneController
 
     private void CreateAndApplyGrowth()
     {
-        int addedExp = ExpHelper.GetExp();
+        int currentExp = ExpHelper.GetExp();
         int addedMoney = 0;
         int currentMoney = MoneyHelper.GetMoney();
 
@@ -95,7 +95,7 @@ public class LooseResultSceneController : ResultSceneController
             MoneyHelper.AddMoney(addedMoney);
         }
 
-        var resultGrowth = new GameResultGrowth(0, 0, addedExp, addedMoney, currentMoney);
+        var resultGrowth = new GameResultGrowth(0, 0, currentExp, addedMoney, currentMoney);
 
         ApplyAddedExp(resultGrowth);
         ApplyAddedMoney(resultGrowth);

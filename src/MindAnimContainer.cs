@@ -55,20 +55,20 @@ public class MindAnimContainer : MonoBehaviour
 			SetCurrentAnimLevel(MindLevelHelper.GetCurrentLevel());
 		}
 		Messenger.AddListener("DataUpdated", OnDataUpdated);
-		CommonScene componentInParent = GetComponentInParent<CommonScene>();
-		if (componentInParent != null)
+		CommonScene commonScene = GetComponentInParent<CommonScene>();
+		if (commonScene != null)
 		{
-			componentInParent.DialogContainer.AddActiveDialogsCountChangeHandler(UpdateSoundEnableState);
+			commonScene.DialogContainer.AddActiveDialogsCountChangeHandler(UpdateSoundEnableState);
 		}
 	}
 
 	private void OnDestroy()
 	{
 		Messenger.RemoveListener("DataUpdated", OnDataUpdated);
-		CommonScene componentInParent = GetComponentInParent<CommonScene>();
-		if (componentInParent != null)
+		CommonScene commonScene = GetComponentInParent<CommonScene>();
+		if (commonScene != null)
 		{
-			componentInParent.DialogContainer.RemoveActiveDialogsCountChangeHandler(UpdateSoundEnableState);
+			commonScene.DialogContainer.RemoveActiveDialogsCountChangeHandler(UpdateSoundEnableState);
 		}
 	}
 

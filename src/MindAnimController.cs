@@ -137,7 +137,7 @@ public class MindAnimController : MonoBehaviour
 			         string.IsNullOrEmpty(animSlot.CompoundAttachmentName) &&
 			         !string.IsNullOrEmpty(animSlot.DefaultAttachmentName))
 			{
-				PrepareAttachmentSlotWithDefault2(activeUpgradeTypes, animSlot, visibleSlotAttachmentNames);
+				PrepareAttachmentSlotWithDefault(activeUpgradeTypes, animSlot, visibleSlotAttachmentNames);
 			}
 			else if (!string.IsNullOrEmpty(animSlot.AttachmentName) &&
 			         !string.IsNullOrEmpty(animSlot.CompoundAttachmentName) &&
@@ -189,7 +189,7 @@ public class MindAnimController : MonoBehaviour
 	/// An active upgrade overrides a default set earlier. An inactive one sets the default only on
 	/// an unclaimed slot, so a later active upgrade can still replace it.
 	/// </summary>
-	private void PrepareAttachmentSlotWithDefault2(List<UpgradeType> activeUpgradeTypes, UpgradeAnimSlot animSlot,
+	private void PrepareAttachmentSlotWithDefault(List<UpgradeType> activeUpgradeTypes, UpgradeAnimSlot animSlot,
 	                                               Dictionary<string, string> visibleSlotAttachmentNames)
 	{
 		if (activeUpgradeTypes.Contains(animSlot.UpgradeType))
@@ -256,7 +256,7 @@ public class MindAnimController : MonoBehaviour
 			else if (!visibleSlotAttachmentNames.ContainsKey(animSlot.SlotName) ||
 			         visibleSlotAttachmentNames[animSlot.SlotName].Equals(animSlot.DefaultAttachmentName))
 			{
-				bool needsDefault = false;
+				bool compoundApplied = false;
 				var upgradeAnimSlots = UpgradeAnimSlotContainer.GetUpgradeAnimSlots(_mindLevel);
 				foreach (var slot in upgradeAnimSlots)
 				{
@@ -266,10 +266,10 @@ public class MindAnimController : MonoBehaviour
 					if (!slot.CompoundAttachmentName.Equals(animSlot.CompoundAttachmentName)) continue;
 					if (!activeUpgradeTypes.Contains(slot.UpgradeType)) continue;
 					visibleSlotAttachmentNames[animSlot.SlotName] = animSlot.CompoundAttachmentName;
-					needsDefault = true;
+					compoundApplied = true;
 				}
 
-				if (!needsDefault)
+				if (!compoundApplied)
 				{
 					visibleSlotAttachmentNames[animSlot.SlotName] = animSlot.AttachmentName;
 				}

@@ -106,14 +106,14 @@ public class NotificationHelper : MonoBehaviour
 	private void ScheduleNotification(DateTime fireAt, eNotificationRepeatInterval interval)
 	{
 		// create a new instance of cross platform notification
-		var _iOSSpecificProperties = new CrossPlatformNotification.iOSSpecificProperties();
-		_iOSSpecificProperties.HasAction = true;
-		_iOSSpecificProperties.AlertAction = TextHelper.GetText("Notification_alert_action");
+		var iosProperties = new CrossPlatformNotification.iOSSpecificProperties();
+		iosProperties.HasAction = true;
+		iosProperties.AlertAction = TextHelper.GetText("Notification_alert_action");
 
-		var _androidProperties = new CrossPlatformNotification.AndroidSpecificProperties();
-		_androidProperties.ContentTitle = TextHelper.GetText("Notification_title");
-		_androidProperties.TickerText = TextHelper.GetText("Notification_ticker");
-		_androidProperties.LargeIcon = "icon.png";
+		var androidProperties = new CrossPlatformNotification.AndroidSpecificProperties();
+		androidProperties.ContentTitle = TextHelper.GetText("Notification_title");
+		androidProperties.TickerText = TextHelper.GetText("Notification_ticker");
+		androidProperties.LargeIcon = "icon.png";
 
 		// set notification properties
 		var notification = new CrossPlatformNotification();
@@ -122,8 +122,8 @@ public class NotificationHelper : MonoBehaviour
 		// zone.
 		notification.FireDate = fireAt;
 		notification.RepeatInterval = interval;
-		notification.iOSProperties = _iOSSpecificProperties;
-		notification.AndroidProperties = _androidProperties;
+		notification.iOSProperties = iosProperties;
+		notification.AndroidProperties = androidProperties;
 
 		// schedule notification
 		NPBinding.NotificationService.ScheduleLocalNotification(notification);

@@ -20,13 +20,13 @@ public class ProgressLevelItem : LevelItem
         _initProgressBarPosition = _progressBar.GetComponent<RectTransform>().position;
 
         // Progress is read from saved data when the tile starts.
-        SetProgress(QuestionsContainer.GetProgress(GetLevelType()));
+        SetProgress(QuestionsContainer.GetProgress(GetQuestionType()));
     }
 
     /// <summary>
     /// Maps a tile type to its question type; the exam has no mapping and throws.
     /// </summary>
-    private QuestionType GetLevelType()
+    private QuestionType GetQuestionType()
     {
         switch (LevelItemType)
         {

@@ -67,9 +67,9 @@ public class PurchaseShopDialogController : DialogController, PurchasesShopItem.
         {
             dataObjects.Add(hint);
         }
-        foreach (Purchase purchase1 in PurchasesContainer.GetPurchases())
+        foreach (Purchase purchase in PurchasesContainer.GetPurchases())
         {
-            dataObjects.Add(purchase1);
+            dataObjects.Add(purchase);
         }
         
         // Purchases come first, ordered by PurchaseType, and hints follow, ordered by HintType;
@@ -99,18 +99,18 @@ public class PurchaseShopDialogController : DialogController, PurchasesShopItem.
             throw new SystemException("Only Hint and Upgrade types allowed");
         });
         
-        for (int itemCount = 0; itemCount < dataObjects.Count; itemCount++)
+        for (int i = 0; i < dataObjects.Count; i++)
         {
-            if (itemCount >= _items.Count)
+            if (i >= _items.Count)
             {
                 _items.Add(Instantiate(_itemSample, parentTransform)); 
             }
-            PurchasesShopItem purchasesShopItem = _items[itemCount].GetComponent<PurchasesShopItem>();
+            PurchasesShopItem purchasesShopItem = _items[i].GetComponent<PurchasesShopItem>();
 
             // The timer container must be set before DataObject, because setting the data reads
             // the timer.
             purchasesShopItem.TimerContainer = this;
-            purchasesShopItem.DataObject = dataObjects[itemCount];
+            purchasesShopItem.DataObject = dataObjects[i];
         }
 
         // The per-frame timer runs only while a countdown is pending.

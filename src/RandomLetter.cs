@@ -68,9 +68,9 @@ public class RandomLetter : MonoBehaviour
         });
     }
 
-    public void RemoveLetterFromAnswer(AnswerLetter answerText)
+    public void RemoveLetterFromAnswer(AnswerLetter answerLetter)
     {
-        answerText.Letter = '\0';
+        answerLetter.Letter = '\0';
         _text.gameObject.SetActive(true);
         _text.GetComponent<Moving>().MoveTo(_textInitPosition, AnimTime, null);
     }

@@ -213,22 +213,22 @@ public abstract class ResultSceneController : MonoBehaviour
         }
     }
 
-    protected void ApplyAddedMoney(GameResultGrowth _resultGrowth)
+    protected void ApplyAddedMoney(GameResultGrowth resultGrowth)
     {
-        _moneyText.SetRealValue(_resultGrowth.MoneyBeforeAdding);
+        _moneyText.SetRealValue(resultGrowth.MoneyBeforeAdding);
 
         // A theme win sends one coin per shown letter, whatever the amount. An exam win sends at
         // most 20 coins, spread along x from -2.75.
-        if (_resultGrowth.AddedMoney > 0 && _result.Game is ThemeGame)
+        if (resultGrowth.AddedMoney > 0 && _result.Game is ThemeGame)
         {
             for (int i = 0; i < _letters.Count; i++)
             {
                 MoveSmile(_letters[i].GetComponent<RectTransform>().position, i, _letters.Count);
             }
         }
-        else if (_resultGrowth.AddedMoney > 0 && _result.Game is ExamGame)
+        else if (resultGrowth.AddedMoney > 0 && _result.Game is ExamGame)
         {
-            int smilesCount = Mathf.Min(_resultGrowth.AddedMoney, 20);
+            int smilesCount = Mathf.Min(resultGrowth.AddedMoney, 20);
 
             for (int i = 0; i < smilesCount; i++)
             {

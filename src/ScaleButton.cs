@@ -18,15 +18,15 @@ public class ScaleButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        var image = this.gameObject.GetComponent<RectTransform>();
+        var rectTransform = this.gameObject.GetComponent<RectTransform>();
         // Captured on each press, so release restores whatever scale it had just before the press.
-        initialScale = image.localScale;
-        image.localScale = this.initialScale * 0.9f;
+        initialScale = rectTransform.localScale;
+        rectTransform.localScale = this.initialScale * 0.9f;
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        var image = this.gameObject.GetComponent<RectTransform>();
-        image.localScale = this.initialScale;
+        var rectTransform = this.gameObject.GetComponent<RectTransform>();
+        rectTransform.localScale = this.initialScale;
     }
 }

@@ -105,15 +105,15 @@ public static class TextHelper
   {
     TextHelper.CheckAndLoadIfNeeded();
     List<string> list = new List<string>();
-    foreach (string keyValuePair in keys)
+    foreach (string key in keys)
     {
-      if (keyValuePair != null && TextHelper._textTable.ContainsKey(keyValuePair))
+      if (key != null && TextHelper._textTable.ContainsKey(key))
       {
-        list.Add(TextHelper._textTable[keyValuePair]);
+        list.Add(TextHelper._textTable[key]);
       }
       else
       {
-        list.Add(keyValuePair);
+        list.Add(key);
       }
     }
 

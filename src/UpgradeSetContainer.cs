@@ -7,21 +7,21 @@ using System.Linq;
 /// </summary>
 public static class UpgradeSetContainer
 {
-    private static readonly IUpgradeSetLoader UpgradeSetSetLoader = new HardcodedUpgradeSetLoader();
+    private static readonly IUpgradeSetLoader UpgradeSetLoader = new HardcodedUpgradeSetLoader();
 
     private static ReadOnlyCollection<UpgradeSet> _upgradeSets;
 
     public static ReadOnlyCollection<UpgradeSet> GetUpgradeSets()
     {
         if (_upgradeSets == null)
-            _upgradeSets = UpgradeSetSetLoader.LoadUpgradeSets();
+            _upgradeSets = UpgradeSetLoader.LoadUpgradeSets();
         return _upgradeSets;
     }
 
     public static UpgradeSet GetUpgradeSet(UpgradeSetType upgradeSetType)
     {
         if (_upgradeSets == null)
-            _upgradeSets = UpgradeSetSetLoader.LoadUpgradeSets();
+            _upgradeSets = UpgradeSetLoader.LoadUpgradeSets();
         return _upgradeSets.FirstOrDefault(upgradeSet => upgradeSetType == upgradeSet.Type);
     }
 

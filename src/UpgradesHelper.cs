@@ -38,9 +38,9 @@ public static class UpgradesHelper
 		var result = new System.Collections.Generic.List<Upgrade>();
 		foreach (MindLevel mindLevel in mindLevels)
 		{
-			foreach (UpgradeType upgradTypeEntropy in mindLevel.UpgradeTypes)
+			foreach (UpgradeType upgradeType in mindLevel.UpgradeTypes)
 			{
-				result.Add(UpgradesContainer.GetUpgrade(upgradTypeEntropy));
+				result.Add(UpgradesContainer.GetUpgrade(upgradeType));
 			}
 		}
 

@@ -45,8 +45,8 @@ public class UpgradesShopDialogController : DialogController, UpgradeShopItem.IT
         List<object> datas = new List<object>();
         foreach (var hint in HintContainer.GetHints())
             datas.Add(hint);
-        foreach (var hint in UpgradesContainer.GetUpgrades())
-            datas.Add(hint);
+        foreach (var upgrade in UpgradesContainer.GetUpgrades())
+            datas.Add(upgrade);
 
         // While the cooldown is running, hints sort after all upgrades. Otherwise they sort before
         // them. Hints are ordered by type among themselves, and any other type throws.

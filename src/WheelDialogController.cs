@@ -73,16 +73,16 @@ public class WheelDialogController : DialogController
 
             if (i >= _wheelItems.Count)
             {
-                var gameObject = Instantiate(_wheelItem, itemSampleRectTrans.parent);
-                var rectTransform = gameObject.GetComponent<RectTransform>();
+                var wheelItem = Instantiate(_wheelItem, itemSampleRectTrans.parent);
+                var rectTransform = wheelItem.GetComponent<RectTransform>();
                 // Items are placed on a circle whose radius is the sample's anchored y. They run
                 // clockwise from the top, each rotated to face outward.
                 rectTransform.anchoredPosition = new Vector2(
                     itemSampleRectTrans.anchoredPosition.y*Mathf.Sin(_sectorSizeRad*i),
                     itemSampleRectTrans.anchoredPosition.y*Mathf.Cos(_sectorSizeRad*i));
                 rectTransform.Rotate(0, 0, -_sectorSizeRad*i*Mathf.Rad2Deg);
-                _wheelItems.Add(gameObject);
-                gameObject.SetActive(true);
+                _wheelItems.Add(wheelItem);
+                wheelItem.SetActive(true);
             }
 
             // Prize data is reassigned on every call, so a changed prize list updates existing

@@ -66,16 +66,16 @@ public static class WheelHelper
 
 	public static bool TurnEnabledForFree()
 	{
-		long watchVideoTimeTicks = PrefsHelper.GetTime(PrefUsedForFreeTime).Ticks;
+		long usedTimeTicks = PrefsHelper.GetTime(PrefUsedForFreeTime).Ticks;
 		// Enabled once 12 hours have passed since the stored time; a time never stored presumably
 		// reads as an early value, giving a large elapsed span.
-		return GetLockTimerDeltaTicks(watchVideoTimeTicks) <= 0;
+		return GetLockTimerDeltaTicks(usedTimeTicks) <= 0;
 	}
 
 	public static bool TurnEnabledForVideo()
 	{
-		long watchVideoTimeTicks = PrefsHelper.GetTime(PrefUsedForVideoTime).Ticks;
-		return GetLockTimerDeltaTicks(watchVideoTimeTicks) <= 0;
+		long usedTimeTicks = PrefsHelper.GetTime(PrefUsedForVideoTime).Ticks;
+		return GetLockTimerDeltaTicks(usedTimeTicks) <= 0;
 	}
 
 	/// <summary>
@@ -98,10 +98,10 @@ public static class WheelHelper
 		PrefsHelper.SetTime(PrefUsedForVideoTime, DateTime.UtcNow);
 	}
 
-	private static long GetLockTimerDeltaTicks(long watchVideoTimeTicks)
+	private static long GetLockTimerDeltaTicks(long usedTimeTicks)
 	{
 		// Remaining lock in ticks; negative once expired. Example: used 13 hours ago gives 12h -
 		// 13h = -1h, so unlocked.
-		return WheelBlockTime - (DateTime.UtcNow.Ticks - watchVideoTimeTicks);
+		return WheelBlockTime - (DateTime.UtcNow.Ticks - usedTimeTicks);
 	}
 }
