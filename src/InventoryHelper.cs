@@ -157,8 +157,8 @@ public static class InventoryHelper
 
     /// <summary>
     /// Null never conflicts. The same type always conflicts. Group None conflicts with nothing
-    /// else. Otherwise a shared group conflicts, and a LeftEye upgrade conflicts with any other
-    /// grouped upgrade.
+    /// else. Otherwise a shared group conflicts, and a LeftEye upgrade conflicts with a Glasses
+    /// upgrade.
     /// </summary>
     public static bool IsConflicting(Upgrade upgrade1, Upgrade upgrade2)
     {

@@ -31,7 +31,7 @@ public class LensInventorySlot : MonoBehaviour
     private HintLensInventorySlot _removeRedundantHintLensInventorySlot;
     
     /// <summary>
-    /// Sprite to be used when lens is not unlocked
+    /// Sprite to be used when no lens is worn
     /// </summary>
     [SerializeField]
     private Sprite _disabledSprite;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// ScriptComponent for dialog windows CurrentLevelMindAndParticleController
+/// ScriptComponent for the dialog shown when a new mind level is reached
 /// </summary>
 public class NewLevelDialogController : DialogController
 {
@@ -76,8 +76,8 @@ public class NewLevelDialogController : DialogController
     /// <summary>
     /// Fills UI with given data
     /// </summary>
-    /// <param name="prevLevel">previous controller</param>
-    /// <param name="newLevel">new Controller</param>
+    /// <param name="prevLevel">previous mind level</param>
+    /// <param name="newLevel">new mind level</param>
     public void SetMindLevels(MindLevel prevLevel, MindLevel newLevel)
     {
         _prevLevelContainer.SetCurrentAnimLevel(prevLevel);
