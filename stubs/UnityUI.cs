@@ -39,9 +39,9 @@ namespace UnityEngine.UI
         public Image image => GetComponent<Image>();
 
         // The click list that a layout fills, as the editor's OnClick list does.
-        [SerializeField] private ButtonClickedEvent _onClick = new ButtonClickedEvent();
+        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick => _onClick;
+        public ButtonClickedEvent onClick => m_OnClick;
 
         [System.Serializable]
         public class ButtonClickedEvent : UnityEvent
