@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using VoxelBusters.NativePlugins;
 
-// Billing is added in its own part (with PurchaseController's store stand-in).
+// Billing is in its own part, VoxelBusters.Billing.cs.
 public static partial class NPBinding
 {
     public static NotificationService NotificationService { get; } = new NotificationService();

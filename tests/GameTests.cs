@@ -9,8 +9,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 5-8 of issue 7, played through the host.
-public class GameJobsTests : HostDriver
+// The game scenes (hints, open word, share, exam), played through the host.
+public class GameTests : HostDriver
 {
 	[Fact]
 	public void HintsFromTheLensAndTheVisor()
@@ -23,15 +23,15 @@ public class GameJobsTests : HostDriver
 		for (int i = 1; i <= 3; i++) Run("call InventoryDialogController.OnHintItemClicked _btnTake#" + i);
 		Assert.All(hints, t => Assert.Equal(1, InventoryHelper.GetActiveHintCount(t)));
 		// FRANCE: the visor opens letters 2 and 4 and hides 5 of the 14 extra letters.
-		var s = Run("back", "back");
-		Assert.Equal("_R_N__", Word(s));
-		Assert.Equal(13, Letters(s).Count);
+		var screen = Run("back", "back");
+		Assert.Equal("_R_N__", Word(screen));
+		Assert.Equal(13, Letters(screen).Count);
 
 		Assert.Equal(3, Word(Run("call ThemeGameSceneControlled.OnRandomLetterHintClicked")).Count(char.IsLetter));
 		Assert.Matches("^FR.N.E$", Word(Run("call ThemeGameSceneControlled.OnFirstAndLastHintClicked")));
-		s = Run("call ThemeGameSceneControlled.OnRemoveRedundantHintClicked");
-		var left = Letters(s).Select(m => m.Groups[2].Value).ToList();
-		Assert.Equal("FRANCE", Word(s).Replace("_", Assert.Single(left)));
+		screen = Run("call ThemeGameSceneControlled.OnRemoveRedundantHintClicked");
+		var left = Letters(screen).Select(m => m.Groups[2].Value).ToList();
+		Assert.Equal("FRANCE", Word(screen).Replace("_", Assert.Single(left)));
 		// Opened letters are locked: a tap does not take them out.
 		Assert.StartsWith("F", Word(Run("tap _answerLetter(Clone)")));
 		Assert.All(hints, t => Assert.Equal((1, 0), (HintHelper.GetHintsCount(t), InventoryHelper.GetActiveHintCount(t))));
@@ -47,9 +47,9 @@ public class GameJobsTests : HostDriver
 	{
 		Theme();
 		Run("back", "back", "tap _randomLetter2(Clone)", "tap _openWordButton");
-		var s = Run("call TwoButtonsDialogController.OnPositiveClicked");
-		Assert.Equal("FRANCE", Word(s));
-		Assert.Contains("_openWordButton [1 off]\n  _openWordText \"59:5", s);
+		var screen = Run("call TwoButtonsDialogController.OnPositiveClicked");
+		Assert.Equal("FRANCE", Word(screen));
+		Assert.Contains("_openWordButton [1 off]\n  _openWordText \"59:5", screen);
 		// Locked for an hour: neither a tap nor its handler asks again.
 		Assert.DoesNotContain("twoButton", Run("tap _openWordButton"));
 		Assert.DoesNotContain("twoButton", Run("call ThemeGameSceneControlled.WatchVideoToOpenWord"));
@@ -75,10 +75,10 @@ public class GameJobsTests : HostDriver
 	{
 		Theme();
 		Run("back", "back", "call ThemeGameSceneControlled.ShareScreenshot");
-		TextWriter output = Console.Out, shared = new StringWriter();
+		TextWriter stdout = Console.Out, shared = new StringWriter();
 		Console.SetOut(shared);
 		try { Run("call TwoButtonsDialogController.OnPositiveClicked"); }
-		finally { Console.SetOut(output); }
+		finally { Console.SetOut(stdout); }
 		Assert.StartsWith("share: Help me guess this picture from the theme \"Countries\"!", shared.ToString());
 		Assert.Empty(_host.Errors);
 	}
@@ -97,25 +97,25 @@ public class GameJobsTests : HostDriver
 		Assert.Contains("_txtTimer \"08:2", Run("back"));
 
 		Put(Answer());
-		var s = Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
-		Assert.StartsWith("GameScreenExam", s);
-		Assert.Contains("anim=Happy", s);
-		Assert.DoesNotMatch("[A-Z]", Word(s));
+		var screen = Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
+		Assert.StartsWith("GameScreenExam", screen);
+		Assert.Contains("anim=Happy", screen);
+		Assert.DoesNotMatch("[A-Z]", Word(screen));
 
 		// Wrong in every place: the loss, which the clover forgives once; the exam goes on with the time left.
 		var answer = Answer();
 		Put(answer.Substring(1) + answer[0]);
-		s = Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
-		Assert.StartsWith("ResultScreenLoose", s);
-		var time = Regex.Match(s, "_buttonTextLine2 \"Continue\"\n  _txtNumber (\"08:\\d\\d\")");
-		Assert.True(time.Success, s);
-		s = Run("call LooseResultSceneController.RestartOrExitOrContinue");
-		Assert.StartsWith("GameScreenExam", s);
-		Assert.Contains("_txtTimer " + time.Groups[1].Value, s);
+		screen = Run("call ExamGameSceneController.CheckAnswerAndRedirectIfNeeded");
+		Assert.StartsWith("ResultScreenLoose", screen);
+		var time = Regex.Match(screen, "_buttonTextLine2 \"Continue\"\n  _txtNumber (\"08:\\d\\d\")");
+		Assert.True(time.Success, screen);
+		screen = Run("call LooseResultSceneController.RestartOrExitOrContinue");
+		Assert.StartsWith("GameScreenExam", screen);
+		Assert.Contains("_txtTimer " + time.Groups[1].Value, screen);
 
-		s = Run("wait 510");
-		Assert.StartsWith("ResultScreenDraw", s);
-		Assert.Contains("\"Almost! The exam is not passed this time\"", s);
+		screen = Run("wait 510");
+		Assert.StartsWith("ResultScreenDraw", screen);
+		Assert.Contains("\"Almost! The exam is not passed this time\"", screen);
 		Assert.Empty(_host.Errors);
 	}
 

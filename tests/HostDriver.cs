@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Host;
 
-// The host as the job tests drive it: commands in turn, the last screen, and what they read off it.
+// The host as the play-through tests drive it: commands in turn, the last screen, and what they read off it.
 public abstract class HostDriver : TestBase
 {
 	protected readonly GameHost _host = new GameHost();

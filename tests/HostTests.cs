@@ -17,7 +17,7 @@ public class HostTests : HostDriver
 			Assert.DoesNotContain(prefab + "(Clone)", Run("back"));
 		}
 
-		// The draw result scene is reached by play (ResultJobsTests): started on its own it fills in an editor sample.
+		// The draw result scene is reached by play (ResultTests): started on its own it fills in an editor sample.
 		foreach (var scene in new[] { "LevelMenu", "GameScreenTheme", "GameScreenExam", "ResultScreenWin", "ResultScreenLoose", "MainMenu" })
 			Assert.StartsWith(scene + "\n", Run("scene " + scene));
 		Assert.False(_host.Quit);

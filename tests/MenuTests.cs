@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-public class MenuJobsTests : HostDriver
+public class MenuTests : HostDriver
 {
 	private static string Scene(string screen) => screen.Split('\n')[0];
 

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-public class ResultJobsTests : HostDriver
+public class ResultTests : HostDriver
 {
 	// Country's first question (FRANCE): open it, close help and inventory, put the letters, check.
 	private string Answer(string word)
@@ -50,7 +50,7 @@ public class ResultJobsTests : HostDriver
 		Assert.Empty(_host.Errors);
 	}
 
-	// The exam's loss that the clover tattoo forgives: GameJobsTests.ExamRightWrongAndOutOfTime.
+	// The exam's loss that the clover tattoo forgives: GameTests.ExamRightWrongAndOutOfTime.
 	[Fact]
 	public void LooseTakesCoinsAndSkipsForAVideo()
 	{

@@ -6,7 +6,7 @@ using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-public class SettingsJobsTests : HostDriver
+public class SettingsTests : HostDriver
 {
 	// The main menu with its first-time help closed, then the settings dialog.
 	private string OpenSettings()
@@ -144,10 +144,10 @@ public class SettingsJobsTests : HostDriver
 		var reminders = NPBinding.NotificationService.ScheduledNotifications;
 		Assert.Empty(reminders);
 
-		TextWriter output = Console.Out, printed = new StringWriter();
+		TextWriter stdout = Console.Out, printed = new StringWriter();
 		Console.SetOut(printed);
 		try { Run("tap _notificationBtn"); }
-		finally { Console.SetOut(output); }
+		finally { Console.SetOut(stdout); }
 		var day = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd ");
 		Assert.Contains("notification: " + day, printed.ToString());
 		Assert.Equal(2, Count(printed.ToString(), " Come back and guess a few more pictures!\n"));
@@ -156,7 +156,7 @@ public class SettingsJobsTests : HostDriver
 		Assert.All(reminders, n => Assert.Equal("Come back and guess a few more pictures!", n.AlertBody));
 		Console.SetOut(printed = new StringWriter());
 		try { Run("tap _notificationBtn"); }
-		finally { Console.SetOut(output); }
+		finally { Console.SetOut(stdout); }
 		Assert.Equal("notifications cancelled", printed.ToString().Split('\n').Single(l => l.StartsWith("notification")));
 		Assert.Empty(reminders);
 		Assert.Empty(_host.Errors);

@@ -2,8 +2,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 7, jobs 12-15: the upgrade shop, the premium shop, the inventory and the wheel, played through the host.
-public class ShopJobsTests : HostDriver
+// The upgrade shop, the premium shop, the inventory and the wheel, played through the host.
+public class ShopTests : HostDriver
 {
 	private static int Hints() => HintHelper.GetHintsCount(HintType.RandomLetter) + HintHelper.GetHintsCount(HintType.FirstAndLast) + HintHelper.GetHintsCount(HintType.RemoveRedundant);
 
