@@ -35,7 +35,7 @@ public class InventoryDialogController : DialogController {
 	private List<GameObject> _upgradeItems;
 	private List<GameObject> _hintItems;
 
-	private GameObject _visibleItemsPannel;
+	private GameObject _visibleItemsPanel;
 
 	private CommonInventorySlot _lastAppliedCommonSlot;
 
@@ -64,7 +64,7 @@ public class InventoryDialogController : DialogController {
 		UpdateBonusesInfo();
 
 		// upgrade items
-		_visibleItemsPannel = _upgradeItemsPanel;
+		_visibleItemsPanel = _upgradeItemsPanel;
 		_upgradeItemSample.SetActive(false);
 		_upgradeItems = new List<GameObject>() { _upgradeItemSample };
 		UpdateCreateUpgradeItems();
@@ -212,7 +212,7 @@ public class InventoryDialogController : DialogController {
 		} else if (!UpgradesHelper.IsPurchased(upgrade)) {
 			GetComponentInParent<CommonScene>().ShowToast("Toast_inventory_need_to_buy");
 		} else if (InventoryHelper.GetActiveUpgrades().Contains(upgrade)) {
-			GetComponentInParent<CommonScene>().ShowToast(UpgradesHelper.IsTatoo(upgrade) ? "Toast_inventory_already_tattoed" : "Toast_inventory_already_in_use");
+			GetComponentInParent<CommonScene>().ShowToast(UpgradesHelper.IsTattoo(upgrade) ? "Toast_inventory_already_tattoed" : "Toast_inventory_already_in_use");
 		} else {
 			if (upgrade.SlotType == UpgradeSlotType.LensSlot) {
 				MoveObject(
@@ -225,7 +225,7 @@ public class InventoryDialogController : DialogController {
 			} else if (upgrade.SlotType == UpgradeSlotType.CommonSlot) {
 				// The slot is chosen and remembered at click time, not on arrival, so a quick
 				// second click picks the other full slot.
-				var slot = GetActiveCommomSlot(upgrade);
+				var slot = GetActiveCommonSlot(upgrade);
 				_lastAppliedCommonSlot = slot;
 				MoveObject(
 					"ui/upgrades/" + upgrade.SpriteName, 
@@ -305,7 +305,7 @@ public class InventoryDialogController : DialogController {
 	/// A conflicting slot is replaced first, then an empty one; with both full and no conflict it
 	/// alternates, starting with slot 1.
 	/// </summary>
-	private CommonInventorySlot GetActiveCommomSlot(Upgrade upgrade) {
+	private CommonInventorySlot GetActiveCommonSlot(Upgrade upgrade) {
 		if (_slot1.Upgrade != null && InventoryHelper.IsConflicting(_slot1.Upgrade, upgrade)) {
 			return _slot1;
 		} else if (_slot2.Upgrade != null && InventoryHelper.IsConflicting(_slot2.Upgrade, upgrade)) {
@@ -383,7 +383,7 @@ public class InventoryDialogController : DialogController {
 			// and can't exceed the limit.
 			InventoryHelper.AddActiveHintCount(hint.Type, 1);
 			hintInventoryItem.UpdateData();
-			MoveObject("ui/hints/" + hint.SpriteName, hintInventoryItem.ImagePosition, _lensInventorySlot.GetHintImagePoistion(hint), delegate() {
+			MoveObject("ui/hints/" + hint.SpriteName, hintInventoryItem.ImagePosition, _lensInventorySlot.GetHintImagePosition(hint), delegate() {
 				SoundPlayer.Instance.PlaySound("sound_take", 0.1f);
 				_lensInventorySlot.UpdateData();
 				gameObject.GetComponent<HintInventoryItem>().UpdateData();
@@ -414,11 +414,11 @@ public class InventoryDialogController : DialogController {
 			InventoryHelper.AddActiveHintCount(hintSlot.HintType, -1);
 			// The return target is 2.25 units left of the upgrade panel, the same spot removed
 			// upgrades fly to.
-			var itemsPannel = _upgradeItemsPanel.GetComponent<RectTransform>().position;
+			var itemsPanel = _upgradeItemsPanel.GetComponent<RectTransform>().position;
 			MoveObject(
 				"ui/hints/" + HintContainer.GetHint(hintSlot.HintType).SpriteName,
 				gameObject.GetComponent<RectTransform>().position,
-				new Vector3(itemsPannel.x - 2.25f, itemsPannel.y, 0.0f),
+				new Vector3(itemsPanel.x - 2.25f, itemsPanel.y, 0.0f),
 				delegate() {
 					UpdateCreateHintItems();
 				});
@@ -432,12 +432,12 @@ public class InventoryDialogController : DialogController {
 	/// Both panels overlap; moving one to the last sibling draws it on top.
 	/// </summary>
 	public void SwitchVisiblePannel() {
-		if (_visibleItemsPannel == _upgradeItemsPanel) {
+		if (_visibleItemsPanel == _upgradeItemsPanel) {
 			_hintItemsPanel.GetComponent<RectTransform>().SetAsLastSibling();
-			_visibleItemsPannel = _hintItemsPanel;
+			_visibleItemsPanel = _hintItemsPanel;
 		} else {
 			_upgradeItemsPanel.GetComponent<RectTransform>().SetAsLastSibling();
-			_visibleItemsPannel = _upgradeItemsPanel;
+			_visibleItemsPanel = _upgradeItemsPanel;
 		}
 	}
 
@@ -454,12 +454,12 @@ public class InventoryDialogController : DialogController {
 		Hide();
 	}
 
-	private void MoveRemovedUpgrade(Upgrade upgrade, Vector3 initPoistion) {	
-		var itemsPannel = _upgradeItemsPanel.GetComponent<RectTransform>().position;
+	private void MoveRemovedUpgrade(Upgrade upgrade, Vector3 initPosition) {	
+		var itemsPanel = _upgradeItemsPanel.GetComponent<RectTransform>().position;
 		MoveObject(
 			"ui/upgrades/" + upgrade.SpriteName,
-			initPoistion,
-			new Vector3(itemsPannel.x - 2.25f, itemsPannel.y, 0.0f),
+			initPosition,
+			new Vector3(itemsPanel.x - 2.25f, itemsPanel.y, 0.0f),
 			null);
 	}
 
@@ -467,13 +467,13 @@ public class InventoryDialogController : DialogController {
 	/// Each move uses a fresh copy of the hidden template, destroyed after the caller's handler
 	/// runs, so moves can overlap.
 	/// </summary>
-	private void MoveObject(string spriteName, Vector3 initPoistion, Vector3 destPosition, Moving.CompleteHandler completeHandler) {
+	private void MoveObject(string spriteName, Vector3 initPosition, Vector3 destPosition, Moving.CompleteHandler completeHandler) {
 		var moveableObject = Instantiate(_moveableObject, _moveableObject.GetComponent<RectTransform>().transform.parent);
 		completeHandler += delegate() {
 			moveableObject.SetActive(false);
 			Destroy(moveableObject);
 		};
-		moveableObject.GetComponent<MoveableObject>().SetSprite(Resources.Load<Sprite>(spriteName)).Move(initPoistion, destPosition, 0.2f, completeHandler);
+		moveableObject.GetComponent<MoveableObject>().SetSprite(Resources.Load<Sprite>(spriteName)).Move(initPosition, destPosition, 0.2f, completeHandler);
 		moveableObject.SetActive(true);
 	}
 

@@ -134,7 +134,7 @@ public class LensInventorySlot : MonoBehaviour
     /// Returns position of image for given hint in lens image
     /// </summary>
     /// <param name="hint">Hint</param>
-    public Vector3 GetHintImagePoistion(Hint hint)
+    public Vector3 GetHintImagePosition(Hint hint)
     {
         // Used to find where a hint icon sits on screen; an unknown hint type throws instead of
         // returning a default position.

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 public class LocalizedText : MonoBehaviour
 {
 	private string _formattedBase;
-	private string _delimeter;
+	private string _delimiter;
 
 	private bool _textApplied;
 
@@ -35,7 +35,7 @@ public class LocalizedText : MonoBehaviour
 	public void SetText(string textKey)
 	{
 		_formattedBase = string.Empty;
-		_delimeter = string.Empty;
+		_delimiter = string.Empty;
 		_textKeyArgsPairList.Clear();
 		_textKeyArgsPairList.Add(new Tuple<string, object[]>(textKey, null));
 
@@ -45,7 +45,7 @@ public class LocalizedText : MonoBehaviour
 	public void SetText(string textKey, params object[] args)
 	{
 		_formattedBase = string.Empty;
-		_delimeter = string.Empty;
+		_delimiter = string.Empty;
 		_textKeyArgsPairList.Clear();
 		_textKeyArgsPairList.Add(new Tuple<string, object[]>(textKey, args));
 
@@ -56,7 +56,7 @@ public class LocalizedText : MonoBehaviour
 	{
 		// Null (not a base string) sends UpdateText down the delimiter branch.
 		_formattedBase = null;
-		_delimeter = delimiter;
+		_delimiter = delimiter;
 		_textKeyArgsPairList.Clear();
 		foreach (string textKey in textKeys)
 		{
@@ -69,17 +69,17 @@ public class LocalizedText : MonoBehaviour
 	public void SetMultiText(string delimiter, Tuple<string, object[]>[] textData)
 	{
 		_formattedBase = null;
-		_delimeter = delimiter;
+		_delimiter = delimiter;
 		_textKeyArgsPairList.Clear();
 		_textKeyArgsPairList.AddRange(textData);
 
 		UpdateText();
 	}
 
-	public void SetFormattedMultiText(string formatedBase, params string[] textKeys)
+	public void SetFormattedMultiText(string formattedBase, params string[] textKeys)
 	{
-		_formattedBase = formatedBase;
-		_delimeter = string.Empty;
+		_formattedBase = formattedBase;
+		_delimiter = string.Empty;
 		_textKeyArgsPairList.Clear();
 		foreach (string textKey in textKeys)
 		{
@@ -89,10 +89,10 @@ public class LocalizedText : MonoBehaviour
 		UpdateText();
 	}
 
-	public void SetFormattedMultiText(string formatedBase, Tuple<string, object[]>[] textData)
+	public void SetFormattedMultiText(string formattedBase, Tuple<string, object[]>[] textData)
 	{
-		_formattedBase = formatedBase;
-		_delimeter = string.Empty;
+		_formattedBase = formattedBase;
+		_delimiter = string.Empty;
 		_textKeyArgsPairList.Clear();
 		_textKeyArgsPairList.AddRange(textData);
 
@@ -133,7 +133,7 @@ public class LocalizedText : MonoBehaviour
 				// Delimiter only goes between entries, so keys "a","b" with "/" give "A/B".
 				if (i < _textKeyArgsPairList.Count - 1)
 				{
-					builder.Append(_delimeter);
+					builder.Append(_delimiter);
 				}
 			}
 

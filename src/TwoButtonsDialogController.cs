@@ -34,7 +34,7 @@ public class TwoButtonsDialogController: DialogController {
 
 	public delegate void NegativeHandler();
 
-	private PositiveHandler _positioveHandler;
+	private PositiveHandler _positiveHandler;
 
 	private NegativeHandler _negativeHandler;
 
@@ -44,7 +44,7 @@ public class TwoButtonsDialogController: DialogController {
 	/// and simply skipped on click.
 	/// </summary>
 	public TwoButtonsDialogController SetPositiveHandler(PositiveHandler positiveHandler) {
-		_positioveHandler = positiveHandler;
+		_positiveHandler = positiveHandler;
 		return this;
 	}
 
@@ -60,8 +60,8 @@ public class TwoButtonsDialogController: DialogController {
 	/// </summary>
 	public void OnPositiveClicked() {
 		Hide();
-		if (_positioveHandler != null) {
-			_positioveHandler();
+		if (_positiveHandler != null) {
+			_positiveHandler();
 		}
 	}
 

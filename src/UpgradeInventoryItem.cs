@@ -115,13 +115,13 @@ public class UpgradeInventoryItem : MonoBehaviour
                 // Tattoo upgrades use their own wording for both the worn state and the take
                 // action.
                 _btn.GetComponentInChildren<LocalizedText>().SetText(
-                    UpgradesHelper.IsTatoo(_upgrade) ? "DialogInventory_tattoed" : "DialogInventory_weared");
+                    UpgradesHelper.IsTattoo(_upgrade) ? "DialogInventory_tattoed" : "DialogInventory_weared");
                 _btn.image.overrideSprite = _unlockedWearedButtonSprite;
             }
             else
             {
                 _btn.GetComponentInChildren<LocalizedText>().SetText(
-                    UpgradesHelper.IsTatoo(_upgrade) ? "DialogInventory_make_tattoo" : "DialogInventory_take");
+                    UpgradesHelper.IsTattoo(_upgrade) ? "DialogInventory_make_tattoo" : "DialogInventory_take");
                 _btn.image.overrideSprite = _unlockedActiveButtonSprite;
             }
         }

@@ -110,7 +110,7 @@ public static class UpgradesHelper
 		return false;
 	}
 
-	private static readonly UpgradeType[] TatooUpgradeTypes =
+	private static readonly UpgradeType[] TattooUpgradeTypes =
 	{
 		UpgradeType.LikeTattoo,
 		UpgradeType.HeartTattoo,
@@ -123,8 +123,8 @@ public static class UpgradesHelper
 		UpgradeType.AtomTattoo,
 	};
 
-	public static bool IsTatoo(Upgrade upgrade)
+	public static bool IsTattoo(Upgrade upgrade)
 	{
-		return TatooUpgradeTypes.Contains(upgrade.Type);
+		return TattooUpgradeTypes.Contains(upgrade.Type);
 	}
 }
